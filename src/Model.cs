@@ -1362,6 +1362,7 @@ namespace MetaLanguage
             // both sides are converted.
             foreach (Condition condition in pRule.Conditions)
             {
+                value2 = null;
                 if (condition.LeftsideEntity != null)
                 {
                     value1 = GetEntityFromPrototype(entities, condition.LeftsideEntity).GetAttribute(condition.LeftsideAttribute.Name).Value;
@@ -1381,8 +1382,7 @@ namespace MetaLanguage
                     value2 = GetRelationFromPrototype(Path, condition.RightsideRelation).GetAttribute(condition.RightsideAttribute.Name).Value;
                 }
                 // Falls back to the literal only when the right side is not set or its value is
-                // null. value2 is not reset between conditions, so a right-side value from the
-                // previous condition carries over.
+                // null.
                 if (value2 == null)
                 {
                     value2 = condition.Value;
@@ -1930,8 +1930,7 @@ namespace MetaLanguage
                 if (position == null)
                     position = prototype;
                 
-                // The guard looks the name up among the new model's relations, not its entities.
-                if (_NewModel.GetRelation(name) == null)
+                if (_NewModel.GetEntity(name) == null)
                     newEntities.Add(new Entity(name, prototype.InstancesCount, list, new List<Operation>(), new List<Constraint>(), prototype.UniqueFlag, prototype.Description, _NewModel, prototype, prototype.PictureElementName, prototype.PictureFileName, position.Position, prototype.TextFont, prototype.FillColor));
             }
 
@@ -1954,12 +1953,12 @@ namespace MetaLanguage
 
                 target = GetEntityFromPrototype(newEntities, pRule.RightsideEntities[0]);
                 if (source != null && target != null)
-                    newRelations.Add(new Relation(source+"_" + target, prototype, prototype.Type, source, target, prototype.SourceMultiplicityMin, prototype.SourceMultiplicityMax, prototype.TargetMultiplicityMin, prototype.TargetMultiplicityMax, list, new List<Constraint>(), prototype.UniqueFlag, prototype.PicterElementName, prototype.TextFont, prototype.SourceRole, prototype.TargetRole, prototype.Bidirectional, prototype.Description, _NewModel));
+                    newRelations.Add(new Relation(source.Name + "_" + target.Name, prototype, prototype.Type, source, target, prototype.SourceMultiplicityMin, prototype.SourceMultiplicityMax, prototype.TargetMultiplicityMin, prototype.TargetMultiplicityMax, list, new List<Constraint>(), prototype.UniqueFlag, prototype.PicterElementName, prototype.TextFont, prototype.SourceRole, prototype.TargetRole, prototype.Bidirectional, prototype.Description, _NewModel));
 
                 source = target;
                 target = _NewModel.GetEntity(pPath[0].TargetEntity.Name);
                 if (source != null && target != null)
-                    newRelations.Add(new Relation(source + "_" + target, prototype, prototype.Type, source, target, prototype.SourceMultiplicityMin, prototype.SourceMultiplicityMax, prototype.TargetMultiplicityMin, prototype.TargetMultiplicityMax, list, new List<Constraint>(), prototype.UniqueFlag, prototype.PicterElementName, prototype.TextFont, prototype.SourceRole, prototype.TargetRole, prototype.Bidirectional, prototype.Description, _NewModel));
+                    newRelations.Add(new Relation(source.Name + "_" + target.Name, prototype, prototype.Type, source, target, prototype.SourceMultiplicityMin, prototype.SourceMultiplicityMax, prototype.TargetMultiplicityMin, prototype.TargetMultiplicityMax, list, new List<Constraint>(), prototype.UniqueFlag, prototype.PicterElementName, prototype.TextFont, prototype.SourceRole, prototype.TargetRole, prototype.Bidirectional, prototype.Description, _NewModel));
             }
 
             foreach (Relation prototype in pRule.RightsideRelations)
@@ -1989,7 +1988,7 @@ namespace MetaLanguage
                         source = _NewModel.GetEntity(pPath[0].SourceEntity.Name);
                         target = GetEntityFromPrototype(newEntities, pRule.RightsideEntities[0]);
                         if (source != null && target != null)
-                            newRelations.Add(new Relation(source + "_" + target, prototype, prototype.Type, source, target, prototype.SourceMultiplicityMin, prototype.SourceMultiplicityMax, prototype.TargetMultiplicityMin, prototype.TargetMultiplicityMax, list, new List<Constraint>(), prototype.UniqueFlag, prototype.PicterElementName, prototype.TextFont, prototype.SourceRole, prototype.TargetRole, prototype.Bidirectional, prototype.Description, _NewModel));
+                            newRelations.Add(new Relation(source.Name + "_" + target.Name, prototype, prototype.Type, source, target, prototype.SourceMultiplicityMin, prototype.SourceMultiplicityMax, prototype.TargetMultiplicityMin, prototype.TargetMultiplicityMax, list, new List<Constraint>(), prototype.UniqueFlag, prototype.PicterElementName, prototype.TextFont, prototype.SourceRole, prototype.TargetRole, prototype.Bidirectional, prototype.Description, _NewModel));
 
                         source = target;
                         target = _NewModel.GetEntity(pPath[0].TargetEntity.Name);

@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using MindFusion.Diagramming;
+using NodeDragItem = MetaLanguage.frmEditor.NodeDragItem;
 
 namespace MetaLanguage
 {

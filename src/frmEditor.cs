@@ -1109,7 +1109,7 @@ namespace MetaLanguage
 		/// Drag payload carrying the palette index. Its type is used as the drag data format, which
 		/// keeps other dragged data off the canvas.
 		/// </summary>
-		private class NodeDragItem
+		internal class NodeDragItem
 		{
 			private int _index;
 
