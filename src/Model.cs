@@ -437,14 +437,13 @@ namespace MetaLanguage
         {
             if (pEntity == null)
                 return;
-            // The recursive call runs on this model, but it removes the instance from its own
-            // model through RemoveX calls on the entity and the relation lists it reaches.
+            // Each instance is deleted by its own model, over a copy of that model's list.
             foreach (Model model in pEntity.Model.InstanceModels)
             {
-                foreach (Entity entity in model.Entities)
+                foreach (Entity entity in model.Entities.ToArray())
                 {
                     if (entity.PrototypeEntity == pEntity)
-                        DeleteEntity(entity);
+                        model.DeleteEntity(entity);
                 }
             }
             int i = 0;

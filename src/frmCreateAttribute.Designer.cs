@@ -168,7 +168,7 @@ namespace MetaLanguage
             this.MinimizeBox = false;
             this.Name = "frmCreateAttribute";
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Создание атрибута";
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -181,7 +181,7 @@ namespace MetaLanguage
             this.MinimizeBox = false;
             this.Name = "frmCreateConstraint";
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Создание ограничения";
             this.ResumeLayout(false);
             this.PerformLayout();

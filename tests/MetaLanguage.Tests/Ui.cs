@@ -24,10 +24,21 @@ namespace MetaLanguage.Tests
         {
             Application.Idle += (s, e) =>
             {
-                if (Expected.Count == 0) return;
+                var open = Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal && !Handled.Contains(f)).ToList();
+                var form = Expected.Count == 0 ? null : open.FirstOrDefault(Expected.Peek().Key);
+                if (form == null)
+                {
+                    // A dialog that no test expects is closed, so that a fault fails the test
+                    // instead of hanging it; a message box's text is kept for the assertions.
+                    foreach (var stray in open.Where(f => Expected.Count == 0 || !Expected.Peek().Key(f)))
+                    {
+                        Messages.Add("unexpected: " + (stray.GetType().Name == "MessageBoxForm" ? Get<string>(stray, "msgbox_text") : stray.Text));
+                        Handled.Add(stray);
+                        stray.DialogResult = DialogResult.Cancel;
+                    }
+                    return;
+                }
                 var next = Expected.Peek();
-                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && !Handled.Contains(f) && next.Key(f));
-                if (form == null) return;
                 Expected.Dequeue();
                 Handled.Add(form);
                 next.Value(form);
