@@ -295,33 +295,6 @@ namespace MetaLanguage
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
-        /// <summary>
-        /// Checks the placeholders the way Model.GenerateRightside reads them: each "<<" is paired
-        /// with the first ">>" after it and holds "E.Type.Attribute" or "R.Relation.Attribute".
-        /// A rule without relations on its left side fills only "E" placeholders, so "R" ones are
-        /// refused there. Returns the error text, or "" when the template is usable.
-        /// </summary>
-        private string CheckTemplate(string pText)
-        {
-            string text = pText;
-            while (text.Contains("<<"))
-            {
-                int startIndex = text.IndexOf("<<");
-                int endIndex = text.IndexOf(">>");
-                if (endIndex < startIndex + 2)
-                    return "Подстановка должна иметь вид <<E.Сущность.Атрибут>> или <<R.Отношение.Атрибут>>";
-                string value = text.Substring(startIndex + 2, endIndex - startIndex - 2);
-                string[] parts = value.Split('.');
-                if (parts.Length != 3 || (parts[0] != "E" && parts[0] != "R") ||
-                    parts[1].Trim() == "" || parts[2].Trim() == "")
-                    return "Неверная подстановка <<" + value + ">>. Подстановка должна иметь вид <<E.Сущность.Атрибут>> или <<R.Отношение.Атрибут>>";
-                if (parts[0] == "R" && _LeftsideRelations.Count == 0)
-                    return "Неверная подстановка <<" + value + ">>. Левая часть правила не содержит отношений";
-                text = text.Replace("<<" + value + ">>", "");
-            }
-            return "";
-        }
-
         private void btnCreate_Click(object sender, EventArgs e)
         {
             if (tbName.Text.Trim() == "")
@@ -344,14 +317,6 @@ namespace MetaLanguage
                     return;
                 }
             }
-            string error = CheckTemplate(tbCode.Text);
-            if (error != "")
-            {
-                MessageBox.Show(error, "Ошибка при создании/изменении правила", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                tbCode.Focus();
-                return;
-            }
-
             _Conditions.Clear();
             foreach (ListViewItem item in lvConditions.Items)
                 _Conditions.Add((Condition)item.Tag);

@@ -46,14 +46,14 @@ namespace MetaLanguage.Tests
             Ui.Name("M1");
             Ui.Click(main, "cmMetaModelCreateModel");
             var meta = Get(main, "Classes");
-            var node = NewEntity("Node", meta, null);
+            var node = NewEntity("Node", meta, null, new Attribute("Size", AttributeType.integer, false, 1, ""));
             NewEntity("n1", Get(main, "M1"), node);
             return main;
         }
 
-        internal static Entity NewEntity(string name, Model model, Entity prototype)
+        internal static Entity NewEntity(string name, Model model, Entity prototype, params Attribute[] own)
         {
-            var attributes = new List<Attribute>();
+            var attributes = new List<Attribute>(own);
             if (prototype != null)
                 foreach (var a in prototype.Attributes)
                     attributes.Add(new Attribute(a.Name, a.Type, a.Mandatory, a.DefaultValue, a.Description));
@@ -143,6 +143,28 @@ namespace MetaLanguage.Tests
             Ui.Click(main, "cmMetaModelDelete");
             Assert.Empty(Items(main, "lvMetaModels"));
             Assert.DoesNotContain(Ui.Get<List<Model>>(main, "Models"), m => m.Name != "");
+        }
+
+        [Fact]
+        public void EntityProperties_RenameTheTypeAndAnAttribute_ReachTheInstances()
+        {
+            var main = WithModel();
+            Select(main, "lvMetaModels", "Classes");
+            Select(main, "lvEntities", "Node");
+            Ui.On<frmCreateEntity>(f =>
+            {
+                Assert.Equal("Node", Ui.Get<TextBox>(f, "tbName").Text);
+                Ui.Get<ListView>(f, "lvAttributes").Items[0].Selected = true;
+                Ui.On<frmCreateAttribute>(a => { Ui.Set(a, "tbName", "Width"); Ui.Click(a, "btnCreate"); });
+                Ui.Click(f, "btnModifyAttribute");
+                Ui.Set(f, "tbName", "Vertex");
+                Ui.Click(f, "btnCreate");
+            });
+            Ui.Click(main, "cmEntityProperties");
+
+            Assert.Equal(new[] { "Vertex" }, Items(main, "lvEntities"));
+            Assert.Equal("Width", Get(main, "M1").Entities.Single().Attributes.Single().Name);
+            Assert.Equal(0, Ui.Pending);
         }
 
         [Fact]
