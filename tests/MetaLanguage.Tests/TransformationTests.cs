@@ -95,5 +95,95 @@ namespace MetaLanguage.Tests
             Ui.Click(main, "cmRunTransformationMT");
             Assert.Equal("alpha;", text);
         }
+
+        /// <summary>Adds the target metamodel "Tables" with entity type "Table" (Name, Rows).</summary>
+        static void WithTables(frmMain main)
+        {
+            Ui.Name("Tables");
+            Ui.Click(main, "mmCreate");
+            NewEntity("Table", Get(main, "Tables"), null,
+                new Attribute("Name", AttributeType.str, false, "", ""), new Attribute("Rows", AttributeType.integer, false, 0, ""));
+        }
+
+        /// <summary>In frmTransformationMM: rule "toTable" turns each Node into a Table named by its Title.</summary>
+        static void CreateRuleMM(frmTransformationMM f)
+        {
+            Ui.Get<Diagram>(f, "Diagram").Nodes[0].Selected = true;
+            Ui.On<frmCreateRuleMM>(r =>
+            {
+                Ui.Get<Diagram>(r, "Diagram").Nodes[0].Selected = true;
+                Ui.Set(r, "tbName", "toTable");
+                Pick(Ui.Get<ComboBox>(r, "cbLeftAttribute"), "E.Table.Name");
+                Pick(Ui.Get<ComboBox>(r, "cbRightAttribute"), "E.Node.Title");
+                Ui.Click(r, "btnAdd");
+                Ui.Click(r, "btnCreate");
+            });
+            Ui.Click(f, "tsbCreateRule");
+        }
+
+        /// <summary>Picks the target metamodel in frmModels and defines rule "toTable".</summary>
+        static void DefineMM(frmMain main, System.Action<frmTransformationMM> more = null)
+        {
+            Ui.On<frmModels>(m =>
+            {
+                Ui.Get<ListView>(m, "lvMetaModels").Items[0].Selected = true;
+                Ui.Click(m, "btnOK");
+            });
+            Ui.On<frmTransformationMM>(f => { CreateRuleMM(f); more?.Invoke(f); f.Close(); });
+            Select(main, "lvMetaModels", "Classes");
+            Ui.Click(main, "cmTransformationMM");
+        }
+
+        [Fact]
+        public void RulesMM_CreateEditDelete()
+        {
+            var main = WithNodes();
+            WithTables(main);
+            var meta = Get(main, "Classes");
+            DefineMM(main, f =>
+            {
+                var rule = meta.RulesMM.Single();
+                Assert.Equal("Table", rule.RightsideEntities.Single().Name);
+                Assert.Equal("Title", rule.Mappings.Single().RightsideAttribute.Name);
+
+                Ui.Get<ListView>(f, "lvRules").Items[0].Selected = true;
+                Ui.On<frmCreateRuleMM>(r => { Ui.Set(r, "tbName", "renamed"); Ui.Click(r, "btnCreate"); });
+                Ui.Click(f, "cmEditRule");
+                Assert.Equal("renamed", rule.Name);
+                Assert.Equal("Table", rule.RightsideEntities.Single().Name);
+
+                Ui.Click(f, "cmDeleteRule");
+                Assert.Empty(meta.RulesMM);
+            });
+            Assert.Equal(0, Ui.Pending);
+        }
+
+        [Fact]
+        public void RunMM_BuildsANamedModelOfTheTarget_OrNeedsTheTargetOpen()
+        {
+            var main = WithNodes();
+            WithTables(main);
+            DefineMM(main);
+
+            Select(main, "lvMetaModels", "Classes");
+            Select(main, "lvModels", "M1");
+            Ui.Name("T1");
+            Ui.Message();
+            Ui.Click(main, "cmRunTransformationMM");
+            Assert.Equal("Трансформация выполнена. Создана модель T1", Ui.Messages.Single());
+            var built = Get(main, "T1");
+            Assert.Same(Get(main, "Tables"), built.MetaModel);
+            Assert.Equal(new[] { "alpha", "beta" }, built.Entities.Select(e => e.Name));
+            Assert.Equal("beta", built.Entities[1].GetAttribute("Name").Value);
+            Select(main, "lvMetaModels", "Tables");
+            Assert.Equal(new[] { "T1" }, Items(main, "lvModels"));
+
+            Ui.Click(main, "cmMetaModelDelete");
+            Select(main, "lvMetaModels", "Classes");
+            Select(main, "lvModels", "M1");
+            Ui.Message();
+            Ui.Click(main, "cmRunTransformationMM");
+            Assert.StartsWith("Не открыта целевая метамодель", Ui.Messages.Last());
+        }
     }
 }
