@@ -383,8 +383,8 @@ namespace MetaLanguage
                                     entity.RemoveAttribute(pRelation.SourceEntity.Attributes[i].Name);
                             }
                         }
-                        pRelation.SourceEntity.Attributes.Remove(pRelation.SourceEntity.Attributes[i]);
                         pRelation.SourceEntity.Attributes[i].Inheritable = false;
+                        pRelation.SourceEntity.Attributes.Remove(pRelation.SourceEntity.Attributes[i--]);
                     }
                 }
 
@@ -392,8 +392,8 @@ namespace MetaLanguage
                 {
                     if (pRelation.SourceEntity.Constraints[i].Inheritable)
                     {
-                        pRelation.SourceEntity.Constraints.Remove(pRelation.SourceEntity.Constraints[i]);
                         pRelation.SourceEntity.Constraints[i].Inheritable = false;
+                        pRelation.SourceEntity.Constraints.Remove(pRelation.SourceEntity.Constraints[i--]);
                     }
                 }
 
@@ -401,8 +401,8 @@ namespace MetaLanguage
                 {
                     if (pRelation.SourceEntity.Operations[i].Inheritable)
                     {
-                        pRelation.SourceEntity.Operations.Remove(pRelation.SourceEntity.Operations[i]);
                         pRelation.SourceEntity.Operations[i].Inheritable = false;
+                        pRelation.SourceEntity.Operations.Remove(pRelation.SourceEntity.Operations[i--]);
                     }
                 }
 
