@@ -73,10 +73,10 @@ namespace MetaLanguage
             get { return _Name; }
             set
             {
-                // With UniquePerModel the name only has to be free in this entity's own model.
-                // Otherwise it is checked across every instance model of the meta-model, so
-                // _Model.MetaModel must be set.
-                if (_UniqueFlag == Unique.UniquePerModel)
+                // With UniquePerModel, or in a metamodel (which has no meta-model), the name only
+                // has to be free in this entity's own model. Otherwise it is checked across every
+                // instance model of the meta-model.
+                if (_UniqueFlag == Unique.UniquePerModel || _Model.MetaModel == null)
                 {
                     Entity ent = _Model.GetEntity(value);
                     if ((ent == null) || (ent == this))
@@ -128,13 +128,12 @@ namespace MetaLanguage
 
                         while (i < mod.Entities.Count)
                         {
-                            // The index still advances after a deletion, so when two instances sit
-                            // next to each other the second is skipped. With instances at 0 and 1,
-                            // deleting 0 moves the other to 0 while i becomes 1.
+                            // The index advances only past entities that are kept, because a
+                            // deletion moves the next entity to index i.
                             if (mod.Entities[i].PrototypeEntity == this)
                                 mod.DeleteEntity(mod.Entities[i]);
-
-                            i += 1;
+                            else
+                                i += 1;
                         }
                     }
                 }
@@ -327,14 +326,8 @@ namespace MetaLanguage
 
                 foreach (Entity ent in _Children)
                 {
-                    // The recursive call already copies the attribute into this child's instances,
-                    // so the loop right after adds it to them a second time.
+                    // The recursive call also copies the attribute into this child's instances.
                     ent.AddAttribute(pAttribute);
-
-                    foreach (Model mod in this.Model.InstanceModels)
-                        foreach (Entity entInst in mod.Entities)
-                            if (entInst.PrototypeEntity == ent)
-                                entInst.AddAttribute(new Attribute(pAttribute.Name, pAttribute.Type, pAttribute.Mandatory, pAttribute.DefaultValue, pAttribute.Description));
                 }
             }
         }

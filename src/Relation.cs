@@ -105,9 +105,10 @@ namespace MetaLanguage
             get { return _Name; }
             set
             {
-                // UniquePerModel checks only this model; any other flag checks every instance
-                // model of the metamodel. On a clash a message is shown and the old name stays.
-                if (UniqueFlag == Unique.UniquePerModel)
+                // UniquePerModel, or a relation of a metamodel, checks only this model; any other
+                // flag checks every instance model of the metamodel. On a clash a message is
+                // shown and the old name stays.
+                if (UniqueFlag == Unique.UniquePerModel || _Model.MetaModel == null)
                 {
                     Relation oRelation = _Model.GetRelation(value);
                     if ((oRelation == null) || (oRelation == this))

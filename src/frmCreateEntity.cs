@@ -951,13 +951,17 @@ namespace MetaLanguage
                 if ((_Model.MetaModel == null) || (_Model.MetaModel.Name == ""))
                 {
                     //Сущность метамодели
-                    _EntityAttributes.Clear();
+                    // Only a new entity's list is rebuilt from the rows. When editing, the list is
+                    // the entity's own: the attribute buttons have already changed it, and it also
+                    // holds the inherited attributes whose rows the Load handler hides.
+                    if (_Entity == null)
+                        _EntityAttributes.Clear();
 
                     object value = "";
                     
                     AttributeType at;
 
-                    for (int i = 0; i < lvAttributes.Items.Count; i++ )
+                    for (int i = 0; _Entity == null && i < lvAttributes.Items.Count; i++ )
                     {
                         // value is reset on every row, so a row of one type never keeps the parsed
                         // value of the row before it. An empty text leaves "" in place even for

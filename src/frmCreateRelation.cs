@@ -816,21 +816,22 @@ namespace MetaLanguage
                     {
                         case "Целый":
                             type = MetaLanguage.AttributeType.integer;
-                            // The value column must parse for the labelled type, or Convert
-                            // throws. For example "5" works for "Целый" and "true" works for
-                            // "Логический".
-                            value = Convert.ToInt32(lvAttributes.Items[i].SubItems[2].Text.Trim());
-                            defval = Convert.ToInt32(lvAttributes.Items[i].SubItems[2].Text.Trim());
+                            // A non-empty value column must parse for the labelled type, or
+                            // Convert throws. For example "5" works for "Целый" and "true" works
+                            // for "Логический". An empty column leaves the attribute without a
+                            // default, as in the entity dialog.
+                            if (lvAttributes.Items[i].SubItems[2].Text.Trim() != "")
+                                value = defval = Convert.ToInt32(lvAttributes.Items[i].SubItems[2].Text.Trim());
                             break;
                         case "Логический":
                             type = MetaLanguage.AttributeType.logic;
-                            value = Convert.ToBoolean(lvAttributes.Items[i].SubItems[2].Text.Trim());
-                            defval = Convert.ToBoolean(lvAttributes.Items[i].SubItems[2].Text.Trim());
+                            if (lvAttributes.Items[i].SubItems[2].Text.Trim() != "")
+                                value = defval = Convert.ToBoolean(lvAttributes.Items[i].SubItems[2].Text.Trim());
                             break;
                         case "Вещественный":
                             type = MetaLanguage.AttributeType.real;
-                            value = Convert.ToDouble(lvAttributes.Items[i].SubItems[2].Text.Trim());
-                            defval = Convert.ToDouble(lvAttributes.Items[i].SubItems[2].Text.Trim());
+                            if (lvAttributes.Items[i].SubItems[2].Text.Trim() != "")
+                                value = defval = Convert.ToDouble(lvAttributes.Items[i].SubItems[2].Text.Trim());
                             break;
                         case "Строковый":
                             type = MetaLanguage.AttributeType.str;
@@ -905,14 +906,18 @@ namespace MetaLanguage
                         case "Целый":
                             // The value is written onto the attribute object in
                             // _RelationAttributes. That list is the relation's own list when
-                            // editing, or the copy made from the prototype when creating.
-                            attrib.Value = Convert.ToInt32(lvAttributes.Items[i].SubItems[2].Text.Trim());
+                            // editing, or the copy made from the prototype when creating. An empty
+                            // optional value is left unset.
+                            if (lvAttributes.Items[i].SubItems[2].Text.Trim() != "")
+                                attrib.Value = Convert.ToInt32(lvAttributes.Items[i].SubItems[2].Text.Trim());
                             break;
                         case "Логический":
-                            attrib.Value = Convert.ToBoolean(lvAttributes.Items[i].SubItems[2].Text.Trim());
+                            if (lvAttributes.Items[i].SubItems[2].Text.Trim() != "")
+                                attrib.Value = Convert.ToBoolean(lvAttributes.Items[i].SubItems[2].Text.Trim());
                             break;
                         case "Вещественный":
-                            attrib.Value = Convert.ToDouble(lvAttributes.Items[i].SubItems[2].Text.Trim());
+                            if (lvAttributes.Items[i].SubItems[2].Text.Trim() != "")
+                                attrib.Value = Convert.ToDouble(lvAttributes.Items[i].SubItems[2].Text.Trim());
                             break;
                         case "Строковый":
                             attrib.Value = lvAttributes.Items[i].SubItems[2].Text.Trim();
@@ -1558,7 +1563,7 @@ namespace MetaLanguage
             if (lvConstraints.SelectedItems.Count > 0)
             {
                 /// Нашли
-                Constraint cons = GetConstraint(GetAttribute(lvConstraints.SelectedItems[0].Text.Trim()), lvConstraints.SelectedItems[0].SubItems[1].Text.Trim(), lvConstraints.SelectedItems[0].SubItems[2].Text.Trim()); 
+                Constraint cons = _RelationConstraints[lvConstraints.SelectedIndices[0]];
 
                 // When editing, this is the same list as _RelationConstraints.
                 if (_Relation != null)
@@ -1566,7 +1571,6 @@ namespace MetaLanguage
                 else
                     _RelationConstraints.Remove(cons);
                 
-                // The row is removed even when no matching constraint was found.
                 lvConstraints.Items.Remove(lvConstraints.SelectedItems[0]);
             }
             else

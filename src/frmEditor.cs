@@ -1263,13 +1263,13 @@ namespace MetaLanguage
 		}
 
 		/// <summary>
-		/// The entity removed from the model is the one last clicked, not the node passed in the
-		/// event.
+		/// The entity removed from the model is the one whose name is the text of the node passed
+		/// in the event.
 		/// </summary>
 		private void Diagram_NodeDeleting(object sender, MindFusion.Diagramming.NodeValidationEventArgs e)
 		{
 			ShapeNode node = e.Node as ShapeNode;
-			_CurrentModel.DeleteEntity(_SelectedEntity);
+			_CurrentModel.DeleteEntity(node.Text);
 		}
 
 		private void lbEntity_MeasureItem(object sender, System.Windows.Forms.MeasureItemEventArgs e)
@@ -1286,11 +1286,12 @@ namespace MetaLanguage
 		}
 
 		/// <summary>
-		/// As with nodes, the relation removed is the one last clicked.
+		/// As with nodes, the relation removed is the one named by the text of the link passed in
+		/// the event.
 		/// </summary>
 		private void Diagram_LinkDeleting(object sender, MindFusion.Diagramming.LinkValidationEventArgs e)
 		{
-			_CurrentModel.DeleteRelation(_SelectedRelation);
+			_CurrentModel.DeleteRelation(e.Link.Text);
 		}
 
 		private void lbRelation_MeasureItem(object sender, System.Windows.Forms.MeasureItemEventArgs e)

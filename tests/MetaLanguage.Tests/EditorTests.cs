@@ -1,6 +1,9 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using MindFusion.Diagramming;
+using MindFusion.Diagramming.WinForms;
 using Xunit;
 using static MetaLanguage.Tests.MainWindowTests;
 using static MetaLanguage.Tests.ModelRulesTests;
@@ -14,6 +17,187 @@ namespace MetaLanguage.Tests
             var e = NewEntity(name, model, type);
             e.GetAttribute(attribute).Value = value;
             return e;
+        }
+
+        static DiagramView View(frmEditor f) => Ui.Get<DiagramView>(f, "DiagramView");
+
+        static Diagram Canvas(frmEditor f) => Ui.Get<Diagram>(f, "Diagram");
+
+        static void Mouse(frmEditor f, string what, Point at, MouseButtons button = MouseButtons.Left)
+        {
+            Ui.Call(View(f), "OnMouse" + what, new MouseEventArgs(button, 1, at.X, at.Y, 0));
+        }
+
+        /// <summary>Presses the left button at one point and lets it go at another, as a user's drag.</summary>
+        static void Drag(frmEditor f, Point from, Point to)
+        {
+            Mouse(f, "Down", from);
+            Mouse(f, "Move", new Point(from.X + 30, from.Y + 30));
+            Mouse(f, "Move", to);
+            Mouse(f, "Up", to);
+            Pause();
+        }
+
+        /// <summary>Keeps the next press apart from this one, so it is not taken for a double click.</summary>
+        static void Pause()
+        {
+            System.Threading.Thread.Sleep(SystemInformation.DoubleClickTime + 50);
+        }
+
+        static void Click(frmEditor f, Point at, MouseButtons button = MouseButtons.Left)
+        {
+            Mouse(f, "Down", at, button);
+            Mouse(f, "Up", at, button);
+            Pause();
+        }
+
+        /// <summary>The client point at the middle of the node with that text.</summary>
+        static Point At(frmEditor f, string node)
+        {
+            var b = Canvas(f).Nodes.Cast<ShapeNode>().First(n => n.Text == node).Bounds;
+            return View(f).DocToClient(new PointF(b.X + b.Width / 2, b.Y + b.Height / 2));
+        }
+
+        /// <summary>Drops the palette's entity item at a client point, as dragging it from the palette does.</summary>
+        static void Drop(frmEditor f, int item, Point at)
+        {
+            Ui.Get<ListBox>(f, "lbEntity").SelectedIndex = item;
+            var payload = System.Activator.CreateInstance(typeof(frmEditor).GetNestedType("NodeDragItem", System.Reflection.BindingFlags.NonPublic), item);
+            var screen = View(f).PointToScreen(at);
+            Ui.Call(f, "DiagramView_DragDrop", View(f), new DragEventArgs(new DataObject(payload), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+        }
+
+        static void Pick(ComboBox box, string text)
+        {
+            box.SelectedIndex = box.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf(text);
+        }
+
+        static void AddAttribute(Form owner, string name, string type, string defaultValue)
+        {
+            Ui.On<frmCreateAttribute>(a =>
+            {
+                Ui.Set(a, "tbName", name);
+                Pick(Ui.Get<ComboBox>(a, "cbType"), type);
+                Ui.Set(a, "tbDefaultValue", defaultValue);
+                Ui.Click(a, "btnCreate");
+            });
+            Ui.Click(owner, "btnAddAttribute");
+        }
+
+        /// <summary>Answers the entity dialog with a name and presses its OK button.</summary>
+        static void NameEntity(string name, System.Action<frmCreateEntity> more = null)
+        {
+            Ui.On<frmCreateEntity>(e => { Ui.Set(e, "tbName", name); more?.Invoke(e); Ui.Click(e, "btnCreate"); });
+        }
+
+        static void NameRelation(string name)
+        {
+            Ui.On<frmCreateRelation>(r => { Ui.Set(r, "tbName", name); Ui.Click(r, "btnCreate"); });
+        }
+
+        /// <summary>Opens the editor of the metamodel "Classes" (or of a selected model) and runs the steps in it.</summary>
+        static void Edit(frmMain main, string list, string name, System.Action<frmEditor> steps)
+        {
+            Ui.On<frmEditor>(f => { steps(f); f.Close(); });
+            Select(main, list, name);
+            Ui.Click(main, list == "lvModels" ? "cmModelModify" : "cmMetaModelModify");
+            Assert.Equal(0, Ui.Pending);
+        }
+
+        [Fact]
+        public void AddEntity_DropAsksForItsDetails_CancelAndDuplicateRemoveTheNode()
+        {
+            var main = Open();
+            Ui.Name("Classes");
+            Ui.Click(main, "mmCreate");
+            var meta = Get(main, "Classes");
+            Edit(main, "lvMetaModels", "Classes", f =>
+            {
+                NameEntity("Node", e =>
+                {
+                    AddAttribute(e, "Title", "Строковый", "none");
+                    AddAttribute(e, "Size", "Целый", "3");
+                    Ui.On<frmCreateConstraint>(c =>
+                    {
+                        Pick(Ui.Get<ComboBox>(c, "cbAttribute"), "Size");
+                        Pick(Ui.Get<ComboBox>(c, "cbSign"), ">");
+                        Ui.Set(c, "tbValue", "1");
+                        Ui.Set(c, "tbErrorMessage", "too small");
+                        Ui.Click(c, "btnCreate");
+                    });
+                    Ui.Click(e, "btnConstraintAdd");
+                });
+                Drop(f, 0, new Point(40, 40));
+                Ui.On<frmCreateEntity>(e => Ui.Click(e, "btnCancel"));
+                Drop(f, 0, new Point(200, 40));
+                Ui.On<frmCreateEntity>(e =>
+                {
+                    Ui.Set(e, "tbName", "node");
+                    Ui.Message();
+                    Ui.Click(e, "btnCreate");
+                    Ui.Click(e, "btnCancel");
+                });
+                Drop(f, 0, new Point(200, 200));
+                Assert.Equal(new[] { "Node" }, Canvas(f).Nodes.Cast<ShapeNode>().Select(n => n.Text));
+            });
+
+            var node = meta.Entities.Single();
+            Assert.Equal("Node", node.Name);
+            Assert.Equal(new object[] { "none", 3 }, node.Attributes.Select(a => a.DefaultValue));
+            Assert.Equal(AttributeType.integer, node.Attributes[1].Type);
+            var constraint = node.Constraints.Single();
+            Assert.Equal(new object[] { "Size", ">", "too small" }, new object[] { constraint.Attribute.Name, constraint.Sign, constraint.ErrorMessage });
+            Assert.StartsWith("Сущность с таким именем уже существует", Ui.Messages.Single());
+        }
+
+        /// <summary>The metamodel "Classes" with entity types Shape (Color), Circle and Label, drawn on the canvas.</summary>
+        static frmMain WithShapes()
+        {
+            var main = WithModel();
+            var meta = Get(main, "Classes");
+            NewEntity("Shape", meta, null, new Attribute("Color", AttributeType.str, false, "red", ""));
+            NewEntity("Circle", meta, null);
+            NewEntity("Label", meta, null).Position = new RectangleF(60, 10, 20, 20);
+            meta.GetEntity("Circle").Position = new RectangleF(10, 60, 20, 20);
+            meta.GetEntity("Shape").Position = new RectangleF(60, 60, 20, 20);
+            meta.GetEntity("Node").Position = new RectangleF(110, 110, 20, 20);
+            return main;
+        }
+
+        [Fact]
+        public void AddRelation_DragBetweenNodes_InheritanceRulesAndDuplicateNames()
+        {
+            var main = WithShapes();
+            var meta = Get(main, "Classes");
+            Edit(main, "lvMetaModels", "Classes", f =>
+            {
+                var kinds = Ui.Get<ListBox>(f, "lbRelation");
+                kinds.SelectedIndex = 0;
+                NameRelation("is");
+                Drag(f, At(f, "Circle"), At(f, "Shape"));
+                Ui.Message();
+                Drag(f, At(f, "Circle"), At(f, "Label"));
+                Ui.Message();
+                Drag(f, At(f, "Shape"), At(f, "Shape"));
+
+                kinds.SelectedIndex = 1;
+                NameRelation("touches");
+                Drag(f, At(f, "Shape"), At(f, "Label"));
+                NameRelation("Touches");
+                Ui.Message();
+                Drag(f, At(f, "Node"), At(f, "Label"));
+                Assert.Equal(new[] { "is", "touches" }, Canvas(f).Links.Cast<DiagramLink>().Select(l => l.Text));
+            });
+
+            Assert.Equal(new[] { "is", "touches" }, meta.Relations.Select(r => r.Name));
+            Assert.Equal(RelationType.Inheritance, meta.Relations[0].Type);
+            Assert.Equal(RelationType.Association, meta.Relations[1].Type);
+            Assert.Same(meta.GetEntity("Shape"), meta.GetEntity("Circle").Parent);
+            Assert.Equal("Color", meta.GetEntity("Circle").Attributes.Single().Name);
+            Assert.Equal(3, Ui.Messages.Count);
+            Assert.StartsWith("Нельзя создать множественное наследование", Ui.Messages[0]);
+            Assert.StartsWith("Нельзя создать отношение наследования или агрегации", Ui.Messages[1]);
+            Assert.StartsWith("Отношение с таким именем уже существует", Ui.Messages[2]);
         }
 
         [Fact]

@@ -42,6 +42,10 @@ namespace MetaLanguage.Tests
                 Expected.Dequeue();
                 Handled.Add(form);
                 next.Value(form);
+                // A dialog that has no result once answered has refused the answer: it is
+                // closed as a stray at the next idle.
+                if (form.DialogResult == DialogResult.None)
+                    Handled.Remove(form);
             };
         }
 
