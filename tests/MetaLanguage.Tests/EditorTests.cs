@@ -239,5 +239,109 @@ namespace MetaLanguage.Tests
                 "Нарушение кратности отношения holds. Кратность данного типа отношения для сущностей типа Item не может быть меньше 2.",
             }, errors);
         }
+
+        [Fact]
+        public void Edit_PropertyGridDeleteKeyZoomGrid_AndClosingKeepsPositions()
+        {
+            var main = WithShapes();
+            var meta = Get(main, "Classes");
+            Link("is", RelationType.Inheritance, meta.GetEntity("Circle"), meta.GetEntity("Shape"));
+            Link("touches", RelationType.Association, meta.GetEntity("Shape"), meta.GetEntity("Label"));
+            Edit(main, "lvMetaModels", "Classes", f =>
+            {
+                var grid = Ui.Get<PropertyGrid>(f, "PropertyGrid");
+                Click(f, At(f, "Shape"));
+                var shape = (Entity)grid.SelectedObject;
+                Assert.Equal("Shape", shape.Name);
+                shape.Name = "Figure";
+                Ui.Call(f, "PropertyGrid_PropertyValueChanged", grid, null);
+                Assert.True(Canvas(f).Nodes.Cast<ShapeNode>().Any(n => n.Text == "Figure"));
+
+                foreach (var link in Canvas(f).Links.Cast<DiagramLink>())
+                {
+                    var from = View(f).DocToClient(new PointF((link.Origin.Bounds.X + link.Destination.Bounds.X) / 2 + 10, (link.Origin.Bounds.Y + link.Destination.Bounds.Y) / 2 + 10));
+                    Click(f, from);
+                    var relation = (Relation)grid.SelectedObject;
+                    Assert.Equal(link.Text, relation.Name);
+                    Assert.Equal(relation.Type == RelationType.Association, System.ComponentModel.TypeDescriptor.GetProperties(relation).Find("SourceRole", false) != null);
+                }
+
+                Click(f, At(f, "Label"));
+                Ui.Call(View(f), "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                Assert.Null(meta.GetEntity("Label"));
+                Assert.Equal(new[] { "is" }, meta.Relations.Select(r => r.Name));
+
+                Ui.Click(f, "tsbZoomIn");
+                Assert.True(View(f).ZoomFactor > 100);
+                Ui.Click(f, "tsbNoZoom");
+                Assert.Equal(100, View(f).ZoomFactor);
+                var grid0 = Canvas(f).ShowGrid;
+                Ui.Click(f, "tsbShowGrid");
+                Assert.NotEqual(grid0, Canvas(f).ShowGrid);
+
+                Click(f, At(f, "Circle"));
+                var start = At(f, "Circle");
+                Drag(f, start, new Point(start.X + 40, start.Y));
+            });
+            Assert.True(meta.GetEntity("Circle").Position.X > 10);
+            Assert.Equal(60, meta.GetEntity("Circle").Position.Y, 0);
+        }
+
+        [Fact]
+        public void AddInstance_NeedsMandatoryValues_AndKeepsTheTypesLimit()
+        {
+            var main = WithModel();
+            var part = NewEntity("Part", Get(main, "Classes"), null, new Attribute("Title", AttributeType.str, true, null, ""));
+            part.InstancesCount = 1;
+            Edit(main, "lvModels", "M1", f =>
+            {
+                var palette = Ui.Get<ListBox>(f, "lbEntity").Items.Cast<DrawNode>().Select(d => d.Text).ToList();
+                Assert.Equal(new[] { "Node", "Part" }, palette);
+                Ui.On<frmCreateEntity>(e =>
+                {
+                    Ui.Set(e, "tbName", "p1");
+                    Ui.Message();
+                    Ui.Click(e, "btnCreate");
+                    Ui.On<frmAttributeValueSet>(v =>
+                    {
+                        Ui.Get<List<TextBox>>(v, "TextBoxes")[0].Text = "hello";
+                        Ui.Click(v, "btnSave");
+                    });
+                    Ui.Click(e, "btnSetAttributes");
+                    Ui.Click(e, "btnCreate");
+                });
+                Drop(f, 1, new Point(60, 120));
+                Ui.Message();
+                Drop(f, 1, new Point(160, 120));
+                Assert.Equal(new[] { "n1", "p1" }, Canvas(f).Nodes.Cast<ShapeNode>().Select(n => n.Text));
+            });
+            Assert.Equal("hello", Get(main, "M1").GetEntity("p1").GetAttributeValue("Title"));
+            Assert.StartsWith("Не введено значение для обязательного атрибута Title", Ui.Messages[0]);
+            Assert.StartsWith("Сущностей типа Part можно создать 1", Ui.Messages[1]);
+        }
+
+        [Fact]
+        public void AddRelationInstance_OnlyWhereTheMetamodelAllowsIt_InheritedTypesIncluded()
+        {
+            var main = WithShapes();
+            var meta = Get(main, "Classes");
+            var model = Get(main, "M1");
+            Link("is", RelationType.Inheritance, meta.GetEntity("Circle"), meta.GetEntity("Shape"));
+            Link("touches", RelationType.Association, meta.GetEntity("Shape"), meta.GetEntity("Label"));
+            NewEntity("c1", model, meta.GetEntity("Circle")).Position = new RectangleF(10, 60, 20, 20);
+            NewEntity("l1", model, meta.GetEntity("Label")).Position = new RectangleF(60, 10, 20, 20);
+            Edit(main, "lvModels", "M1", f =>
+            {
+                Assert.Equal(new[] { "touches" }, Ui.Get<ListBox>(f, "lbRelation").Items.Cast<DrawConnector>().Select(c => c.Text));
+                NameRelation("t1");
+                Drag(f, At(f, "c1"), At(f, "l1"));
+                Ui.Message();
+                Drag(f, At(f, "l1"), At(f, "c1"));
+                Assert.Equal(new[] { "t1" }, Canvas(f).Links.Cast<DiagramLink>().Select(l => l.Text));
+            });
+            var t1 = model.Relations.Single();
+            Assert.Same(meta.GetRelation("touches"), t1.RelationPrototype);
+            Assert.Equal("Отношение данного типа между сущностями l1 и c1 провести невозможно", Ui.Messages.Single());
+        }
     }
 }
