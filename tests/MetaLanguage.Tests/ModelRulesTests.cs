@@ -54,5 +54,35 @@ namespace MetaLanguage.Tests
             Assert.True(meta.CheckRelation(touches, label, circle));
             Assert.False(meta.CheckRelation(touches, label, label));
         }
+
+        [Fact]
+        public void TransformationMT_FollowsRelationPaths_AndJoinsConditionsLeftToRight()
+        {
+            var meta = NewModel("Boxes");
+            var box = NewEntity("Box", meta, null, new Attribute("Width", AttributeType.integer, false, 0, ""));
+            var item = NewEntity("Item", meta, null, new Attribute("Size", AttributeType.integer, false, 0, ""));
+            var holds = Link("holds", RelationType.Association, box, item);
+            holds.Attributes.Add(new Attribute("Count", AttributeType.integer, false, 0, ""));
+            var model = NewModel("M", meta);
+            foreach (var (b, width, i, size, count) in new[] { ("b1", 1, "i1", 3, 2), ("b2", 9, "i2", 4, 5) })
+            {
+                var source = NewEntity(b, model, box);
+                source.GetAttribute("Width").Value = width;
+                var target = NewEntity(i, model, item);
+                target.GetAttribute("Size").Value = size;
+                var h = Link("h" + b, RelationType.Association, source, target, holds);
+                h.Attributes.Add(new Attribute("Count", AttributeType.integer, false, 0, ""));
+                h.GetAttribute("Count").Value = count;
+            }
+
+            var rule = new Rule("r", new List<Entity> { box, item }, new List<Relation> { holds }, "<<E.Box.Width>>-<<R.holds.Count>>-<<E.Item.Size>>;");
+            // (Width > Size OR Count = 2) AND Size != 4: true for b1 through Count, false for b2 through Size.
+            rule.Conditions.Add(new Condition(box, null, box.Attributes[0], item, null, item.Attributes[0], ">", "OR"));
+            rule.Conditions.Add(new Condition(null, holds, holds.Attributes[0], 2, "=", "AND"));
+            rule.Conditions.Add(new Condition(item, null, item.Attributes[0], 4, "!=", "AND"));
+            meta.AddRule(rule);
+
+            Assert.Equal("1-2-3;", model.TransformationMT());
+        }
     }
 }
