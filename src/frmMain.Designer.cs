@@ -791,7 +791,7 @@ namespace MetaLanguage
                 Model M = GetModel(lvMetaModels.SelectedItems[0].Text.Trim());
                 if (M != null)
                 {
-                    if (M.InstanceModels.Capacity > 0)
+                    if (M.InstanceModels != null)
                     {
                         foreach (Model Mm in M.InstanceModels)
                             lvModels.Items.Add(Mm.Name, 2);

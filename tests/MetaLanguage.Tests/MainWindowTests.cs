@@ -99,6 +99,13 @@ namespace MetaLanguage.Tests
 
             Select(main, "lvModels", "M1");
             Assert.Equal(new[] { "n1" }, Items(main, "lvEntities"));
+
+            Ui.Name("Alone");
+            Ui.Click(main, "mmCreate");
+            NewEntity("Lonely", Get(main, "Alone"), null);
+            Select(main, "lvMetaModels", "Alone");
+            Assert.Empty(Items(main, "lvModels"));
+            Assert.Equal(new[] { "Lonely" }, Items(main, "lvEntities"));
         }
 
         [Fact]
