@@ -332,7 +332,7 @@ namespace MetaLanguage
                         model.Relations[i].Constraints.Clear();
                         model.Relations[i].SourceEntity.RemoveRelation(model.Relations[i]);
                         model.Relations[i].TargetEntity.RemoveRelation(model.Relations[i]);
-                        model.Relations.Remove(model.Relations[i]);
+                        model.Relations.Remove(model.Relations[i--]);
                     }
                 }
             }
@@ -356,7 +356,7 @@ namespace MetaLanguage
                                     model.Relations[i].Constraints.Clear();
                                     model.Relations[i].SourceEntity.RemoveRelation(model.Relations[i]);
                                     model.Relations[i].TargetEntity.RemoveRelation(model.Relations[i]);
-                                    model.Relations.Remove(model.Relations[i]);
+                                    model.Relations.Remove(model.Relations[i--]);
                                 }
                             }
                         }

@@ -84,5 +84,22 @@ namespace MetaLanguage.Tests
 
             Assert.Equal("1-2-3;", model.TransformationMT());
         }
+
+        [Fact]
+        public void DeletingARelationType_RemovesEachOfItsInstances()
+        {
+            var meta = NewModel("Boxes");
+            var box = NewEntity("Box", meta, null);
+            var holds = Link("holds", RelationType.Association, box, box);
+            var model = NewModel("M", meta);
+            var b1 = NewEntity("b1", model, box);
+            var b2 = NewEntity("b2", model, box);
+            Link("h1", RelationType.Association, b1, b2, holds);
+            Link("h2", RelationType.Association, b2, b1, holds);
+
+            meta.DeleteRelation(holds);
+            Assert.Empty(model.Relations);
+            Assert.Empty(b1.Relations);
+        }
     }
 }
