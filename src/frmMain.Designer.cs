@@ -1180,8 +1180,10 @@ namespace MetaLanguage
                     if (m != null)
                     {
                         Models.Add(m);
+                        lvModels.Items.Add(m.Name, 2);
                         MessageBox.Show( "Трансформация выполнена. Создана модель " + m.Name,
                             "Трансформация моделей", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        new frmEditor(m).ShowDialog();
                     }
                 }
             }

@@ -169,8 +169,12 @@ namespace MetaLanguage.Tests
             Select(main, "lvModels", "M1");
             Ui.Name("T1");
             Ui.Message();
+            string[] drawn = null;
+            Ui.On<frmEditor>(f => { drawn = Ui.Get<Diagram>(f, "Diagram").Nodes.Cast<ShapeNode>().Select(n => n.Text).ToArray(); f.Close(); });
             Ui.Click(main, "cmRunTransformationMM");
             Assert.Equal("Трансформация выполнена. Создана модель T1", Ui.Messages.Single());
+            Assert.Equal(new[] { "M1", "T1" }, Items(main, "lvModels"));
+            Assert.Equal(new[] { "alpha", "beta" }, drawn);
             var built = Get(main, "T1");
             Assert.Same(Get(main, "Tables"), built.MetaModel);
             Assert.Equal(new[] { "alpha", "beta" }, built.Entities.Select(e => e.Name));
