@@ -67,17 +67,12 @@ namespace MetaLanguage.Tests
             Ui.Call(f, "DiagramView_DragDrop", View(f), new DragEventArgs(new DataObject(payload), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
         }
 
-        static void Pick(ComboBox box, string text)
-        {
-            box.SelectedIndex = box.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf(text);
-        }
-
         static void AddAttribute(Form owner, string name, string type, string defaultValue)
         {
             Ui.On<frmCreateAttribute>(a =>
             {
                 Ui.Set(a, "tbName", name);
-                Pick(Ui.Get<ComboBox>(a, "cbType"), type);
+                Ui.Pick(Ui.Get<ComboBox>(a, "cbType"), type);
                 Ui.Set(a, "tbDefaultValue", defaultValue);
                 Ui.Click(a, "btnCreate");
             });
@@ -119,8 +114,8 @@ namespace MetaLanguage.Tests
                     AddAttribute(e, "Size", "Целый", "3");
                     Ui.On<frmCreateConstraint>(c =>
                     {
-                        Pick(Ui.Get<ComboBox>(c, "cbAttribute"), "Size");
-                        Pick(Ui.Get<ComboBox>(c, "cbSign"), ">");
+                        Ui.Pick(Ui.Get<ComboBox>(c, "cbAttribute"), "Size");
+                        Ui.Pick(Ui.Get<ComboBox>(c, "cbSign"), ">");
                         Ui.Set(c, "tbValue", "1");
                         Ui.Set(c, "tbErrorMessage", "too small");
                         Ui.Click(c, "btnCreate");

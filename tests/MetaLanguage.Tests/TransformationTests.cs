@@ -28,11 +28,6 @@ namespace MetaLanguage.Tests
             return main;
         }
 
-        static void Pick(ComboBox box, string text)
-        {
-            box.SelectedIndex = box.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf(text);
-        }
-
         /// <summary>In frmTransformationMT: selects the Node type and creates rule r1 "Title;" for Size > 2.</summary>
         static void CreateRule(frmTransformationMT f)
         {
@@ -41,8 +36,8 @@ namespace MetaLanguage.Tests
             {
                 Ui.Set(r, "tbName", "r1");
                 Ui.Set(r, "tbCode", "<<E.Node.Title>>;");
-                Pick(Ui.Get<ComboBox>(r, "cbLeftAttribute"), "E.Node.Size");
-                Pick(Ui.Get<ComboBox>(r, "cbSign"), ">");
+                Ui.Pick(Ui.Get<ComboBox>(r, "cbLeftAttribute"), "E.Node.Size");
+                Ui.Pick(Ui.Get<ComboBox>(r, "cbSign"), ">");
                 Ui.Set(r, "tbValue", "2");
                 Ui.Click(r, "btnAdd");
                 Ui.Click(r, "btnCreate");
@@ -113,8 +108,8 @@ namespace MetaLanguage.Tests
             {
                 Ui.Get<Diagram>(r, "Diagram").Nodes[0].Selected = true;
                 Ui.Set(r, "tbName", "toTable");
-                Pick(Ui.Get<ComboBox>(r, "cbLeftAttribute"), "E.Table.Name");
-                Pick(Ui.Get<ComboBox>(r, "cbRightAttribute"), "E.Node.Title");
+                Ui.Pick(Ui.Get<ComboBox>(r, "cbLeftAttribute"), "E.Table.Name");
+                Ui.Pick(Ui.Get<ComboBox>(r, "cbRightAttribute"), "E.Node.Title");
                 Ui.Click(r, "btnAdd");
                 Ui.Click(r, "btnCreate");
             });

@@ -118,6 +118,12 @@ namespace MetaLanguage.Tests
             else ((Button)field).PerformClick();
         }
 
+        /// <summary>Selects the combo box item with that text.</summary>
+        public static void Pick(ComboBox box, string text)
+        {
+            box.SelectedIndex = box.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf(text);
+        }
+
         /// <summary>Sets the text of a form's control, found by its field name.</summary>
         public static void Set(object form, string control, string text)
         {
