@@ -353,7 +353,6 @@ namespace MetaLanguage
                                 if (model.Relations[i].RelationPrototype == relation && (model.Relations[i].SourceEntity.PrototypeEntity == pRelation.SourceEntity || model.Relations[i].TargetEntity.PrototypeEntity == pRelation.SourceEntity))
                                 {
                                     model.Relations[i].Attributes.Clear();
-                                    model.Relations[i].Constraints.Clear();
                                     model.Relations[i].SourceEntity.RemoveRelation(model.Relations[i]);
                                     model.Relations[i].TargetEntity.RemoveRelation(model.Relations[i]);
                                     model.Relations.Remove(model.Relations[i--]);
@@ -412,9 +411,10 @@ namespace MetaLanguage
                 pRelation.TargetEntity.Children.Remove(pRelation.SourceEntity);
             }
             // Common teardown for every relation type. It is detached from both ends before it
-            // leaves this model's list.
+            // leaves this model's list. An instance shares its type's constraint list, which stays.
             pRelation.Attributes.Clear();
-            pRelation.Constraints.Clear();
+            if (pRelation.RelationPrototype == null)
+                pRelation.Constraints.Clear();
             pRelation.SourceEntity.RemoveRelation(pRelation);
             pRelation.TargetEntity.RemoveRelation(pRelation);
             _Relations.Remove(pRelation);
@@ -448,12 +448,13 @@ namespace MetaLanguage
             }
             int i = 0;
             // The index is never advanced. Each removal shrinks the list, so index 0 always holds
-            // the next item and the loop ends when the list is empty.
-            for (i = 0; i < pEntity.Constraints.Count; )
+            // the next item and the loop ends when the list is empty. An instance shares its
+            // type's constraint and operation lists, which stay.
+            for (i = 0; pEntity.PrototypeEntity == null && i < pEntity.Constraints.Count; )
             {
                 pEntity.RemoveConstraint(pEntity.Constraints[i]);
             }
-            for (i = 0; i < pEntity.Operations.Count; )
+            for (i = 0; pEntity.PrototypeEntity == null && i < pEntity.Operations.Count; )
             {
                 pEntity.RemoveOperation(pEntity.Operations[i]);
             }
@@ -509,9 +510,7 @@ namespace MetaLanguage
             return ok;
         }
         /// <summary>
-        /// Checks an existing object's current name. The comparison here is against the
-        /// upper-cased, trimmed name of pRelation, while the other relation's name is used as
-        /// stored.
+        /// Checks an existing object's current name. Both names are upper-cased and trimmed.
         /// </summary>
         public bool CheckRelationUniqueness(Relation pRelation)
         {
@@ -524,7 +523,7 @@ namespace MetaLanguage
                         {
                             foreach (Relation relation in model.Relations)
                             {
-                                if (relation.Name == pRelation.Name.ToUpper().Trim() && relation != pRelation)
+                                if (relation.Name.ToUpper().Trim() == pRelation.Name.ToUpper().Trim() && relation != pRelation)
                                     return false;
                             }
                         }
@@ -533,7 +532,7 @@ namespace MetaLanguage
                 case Unique.UniquePerModel:
                     foreach (Relation relation in _Relations)
                     {
-                        if (relation.Name == pRelation.Name.ToUpper().Trim() && relation != pRelation)
+                        if (relation.Name.ToUpper().Trim() == pRelation.Name.ToUpper().Trim() && relation != pRelation)
                             return false;
                     }
                     break;

@@ -214,6 +214,7 @@ namespace MetaLanguage.Tests
             var i1 = Instance(model, item, "i1", "Size", 3);
             Instance(model, item, "i2", "Size", 4);
             Link("h1", RelationType.Association, b1, i1, holds);
+            Link("H1", RelationType.Association, model.GetEntity("b2"), i1, holds);
 
             List<string> errors = null;
             Ui.On<frmEditor>(f =>
@@ -230,7 +231,9 @@ namespace MetaLanguage.Tests
                 "Нарушение ограничения для сущности b1. too small",
                 "Нарушение ограничения для сущности b2. not below b2",
                 "Количество экземпляров сущности Item больше 1.",
+                "Нарушается ограничечение на уникальность имени отношения h1. Отношение с таким именем уже существует в данной модели.",
                 "Нарушение ограничения для отношения h1 .does not fit",
+                "Нарушается ограничечение на уникальность имени отношения H1. Отношение с таким именем уже существует в данной модели.",
                 "Нарушение кратности отношения holds. Кратность данного типа отношения для сущностей типа Item не может быть меньше 2.",
             }, errors);
         }

@@ -101,5 +101,27 @@ namespace MetaLanguage.Tests
             Assert.Empty(model.Relations);
             Assert.Empty(b1.Relations);
         }
+
+        [Fact]
+        public void DeletingInstances_KeepsTheConstraintsTheyShareWithTheirTypes()
+        {
+            var meta = NewModel("Boxes");
+            var box = NewEntity("Box", meta, null, new Attribute("Width", AttributeType.integer, false, 0, ""));
+            box.Constraints.Add(new Constraint(box.Attributes[0], ">", "2", "too small"));
+            var holds = Link("holds", RelationType.Association, box, box);
+            holds.Constraints.Add(new Constraint(box.Attributes[0], ">=", "Width", "does not fit"));
+            var model = NewModel("M", meta);
+            // As the entity and relation dialogs do, instances share their type's constraint lists.
+            var b1 = new Entity("b1", -1, new List<Attribute>(), box.Operations, box.Constraints, Unique.UniquePerModel, "", model, box,
+                "RoundRect", "", new RectangleF(), SystemFonts.DefaultFont, Color.White);
+            var h1 = new Relation("h1", holds, RelationType.Association, b1, b1, -1, -1, -1, -1, new List<Attribute>(), holds.Constraints,
+                Unique.UniquePerModel, "Arrow", SystemFonts.DefaultFont, "", "", false, "", model);
+
+            model.DeleteRelation(h1);
+            model.DeleteEntity(b1);
+            Assert.Empty(model.Entities);
+            Assert.Single(box.Constraints);
+            Assert.Single(holds.Constraints);
+        }
     }
 }
