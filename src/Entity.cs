@@ -486,7 +486,6 @@ namespace MetaLanguage
                                 ent.Attributes[acount].Name = this.Attributes[acount].Name;
                                 ent.Attributes[acount].Type = this.Attributes[acount].Type;
                                 ent.Attributes[acount].Mandatory = this.Attributes[acount].Mandatory;
-                                ent.Attributes[acount].Value = this.Attributes[acount].Value;
                                 ent.Attributes[acount].DefaultValue = this.Attributes[acount].DefaultValue;
                                 ent.Attributes[acount].Description = this.Attributes[acount].Description;
                             }

@@ -136,6 +136,9 @@ namespace MetaLanguage
             set
             {
                 _Modified = value;
+                // A model is saved in its metamodel's file, so a change to it marks the metamodel.
+                if (value && _MetaModel != null)
+                    _MetaModel.Modified = true;
             }
         }
         #endregion
@@ -419,7 +422,7 @@ namespace MetaLanguage
             pRelation.TargetEntity.RemoveRelation(pRelation);
             _Relations.Remove(pRelation);
             // Marks the model as unsaved. SaveModel and SaveAsModel clear the flag.
-            _Modified = true;
+            Modified = true;
         }
         /// <summary>
         /// Resolves the name ignoring case and surrounding spaces.
@@ -471,7 +474,7 @@ namespace MetaLanguage
             // Removal from the entity list comes after all links are gone, so lookups by name
             // still work while the relations are torn down.
             _Entities.Remove(pEntity);
-            _Modified = true;
+            Modified = true;
         }
         public void DeleteEntity(string pName)
         {
@@ -618,7 +621,7 @@ namespace MetaLanguage
             }
             // A metamodel has no parent list to leave.
             if (_MetaModel != null) _MetaModel.InstanceModels.Remove(this);
-            _Modified = true;
+            Modified = true;
         }
         /// <summary>
         /// Looks among the sibling models of the same metamodel, ignoring case and spaces. A
@@ -654,7 +657,7 @@ namespace MetaLanguage
                     // comparisons in GetModel.
                     _Name = modelInfo.ModelName.Trim();
                     _Description = modelInfo.ModelDescription;
-                    _Modified = true;
+                    Modified = true;
                     return true;
                 }
                 else
@@ -1083,6 +1086,8 @@ namespace MetaLanguage
                 for (int i = 0; i < _MetaModel.Relations.Count; i++)
                 {
                     relation2 = _MetaModel.Relations[i];
+                    if (relation2.Type == RelationType.Inheritance)
+                        continue;
                     // -1 in a bound means no bound. The minimum is only checked when the maximum
                     // passed, so at most one source message and one target message are added per
                     // prototype.

@@ -486,7 +486,6 @@ namespace MetaLanguage
                                 oRelation.Attributes[j].Name = this.Attributes[j].Name;
                                 oRelation.Attributes[j].Type = this.Attributes[j].Type;
                                 oRelation.Attributes[j].Mandatory = this.Attributes[j].Mandatory;
-                                oRelation.Attributes[j].Value = this.Attributes[j].Value;
                                 oRelation.Attributes[j].DefaultValue = this.Attributes[j].DefaultValue;
                                 oRelation.Attributes[j].Description = this.Attributes[j].Description;
                             }

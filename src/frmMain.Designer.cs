@@ -1168,6 +1168,8 @@ namespace MetaLanguage
             if (lvModels.SelectedItems.Count > 0)
             {
                 Model M = GetModel(lvModels.SelectedItems[0].Text.Trim());
+                if (M.MetaModel.RulesMM.Count == 0)
+                    return;
                 Model TargetM = GetModel(M.MetaModel.RulesMM[0].TargetMetaModel.Name);
                 if (TargetM == null)
                 {
@@ -1180,10 +1182,8 @@ namespace MetaLanguage
                     if (m != null)
                     {
                         Models.Add(m);
-                        lvModels.Items.Add(m.Name, 2);
                         MessageBox.Show( "Трансформация выполнена. Создана модель " + m.Name,
                             "Трансформация моделей", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                        new frmEditor(m).ShowDialog();
                     }
                 }
             }

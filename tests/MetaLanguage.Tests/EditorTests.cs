@@ -208,6 +208,8 @@ namespace MetaLanguage.Tests
             item.InstancesCount = 1;
             var holds = Link("holds", RelationType.Association, box, item, targetMin: 2);
             holds.Constraints.Add(new Constraint(box.Attributes[0], ">=", "Size", "does not fit"));
+            // A model has no inheritance instances: an inheritance's multiplicity is not checked.
+            Link("is", RelationType.Inheritance, NewEntity("Crate", meta, null), box, targetMin: 1);
 
             var b1 = Instance(model, box, "b1", "Width", 1);
             Instance(model, box, "b2", "Width", 5);

@@ -156,6 +156,8 @@ namespace MetaLanguage.Tests
         public void EntityProperties_RenameTheTypeAndAnAttribute_ReachTheInstances()
         {
             var main = WithModel();
+            var n1 = Get(main, "M1").Entities.Single();
+            n1.Attributes[0].Value = 7;
             Select(main, "lvMetaModels", "Classes");
             Select(main, "lvEntities", "Node");
             Ui.On<frmCreateEntity>(f =>
@@ -170,7 +172,8 @@ namespace MetaLanguage.Tests
             Ui.Click(main, "cmEntityProperties");
 
             Assert.Equal(new[] { "Vertex" }, Items(main, "lvEntities"));
-            Assert.Equal("Width", Get(main, "M1").Entities.Single().Attributes.Single().Name);
+            Assert.Equal("Width", n1.Attributes.Single().Name);
+            Assert.Equal(7, n1.Attributes[0].Value);
             Assert.Equal(0, Ui.Pending);
         }
 
@@ -217,6 +220,29 @@ namespace MetaLanguage.Tests
             Ui.Click(main, "mmExit");
             Assert.Equal("Метамодель Other была изменена. Сохранить изменения?", Ui.Messages.Last());
             Assert.False(main.Visible);
+        }
+
+        [Fact]
+        public void Close_AsksForAModelAddedAfterTheSave_AndYesWritesIt()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "classes-close-test.mlg");
+            File.Delete(path);
+            var main = WithModel();
+            Select(main, "lvMetaModels", "Classes");
+            Ui.File(path);
+            Ui.Click(main, "tbSave");
+            Ui.Name("M2");
+            Ui.Click(main, "cmMetaModelCreateModel");
+            Ui.Message(DialogResult.Yes);
+            Ui.Click(main, "cmMetaModelClose");
+            Assert.Equal("Метамодель была изменена. Сохранить изменения?", Ui.Messages.Single());
+
+            Ui.File(path);
+            Ui.Click(main, "mmOpen");
+            Select(main, "lvMetaModels", "Classes");
+            Assert.Equal(new[] { "M1", "M2" }, Items(main, "lvModels"));
+            Ui.Click(main, "mmExit");
+            Assert.Single(Ui.Messages);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
@@ -158,18 +159,19 @@ namespace MetaLanguage.Tests
         {
             var main = WithNodes();
             WithTables(main);
+            // Without rules the run does nothing.
+            Select(main, "lvMetaModels", "Classes");
+            Select(main, "lvModels", "M1");
+            Ui.Click(main, "cmRunTransformationMM");
+            Assert.Equal(3, Ui.Get<List<Model>>(main, "Models").Count);
             DefineMM(main);
 
             Select(main, "lvMetaModels", "Classes");
             Select(main, "lvModels", "M1");
             Ui.Name("T1");
             Ui.Message();
-            string[] drawn = null;
-            Ui.On<frmEditor>(f => { drawn = Ui.Get<Diagram>(f, "Diagram").Nodes.Cast<ShapeNode>().Select(n => n.Text).ToArray(); f.Close(); });
             Ui.Click(main, "cmRunTransformationMM");
             Assert.Equal("Трансформация выполнена. Создана модель T1", Ui.Messages.Single());
-            Assert.Equal(new[] { "M1", "T1" }, Items(main, "lvModels"));
-            Assert.Equal(new[] { "alpha", "beta" }, drawn);
             var built = Get(main, "T1");
             Assert.Same(Get(main, "Tables"), built.MetaModel);
             Assert.Equal(new[] { "alpha", "beta" }, built.Entities.Select(e => e.Name));
