@@ -952,6 +952,7 @@ namespace MetaLanguage
 			if (node != null)
 			{
 				_SelectedEntity = _CurrentModel.GetEntity(node.Text);
+				_SelectedRelation = null;
 				PropertyGrid.SelectedObject = _SelectedEntity;
 			}
 
@@ -972,6 +973,7 @@ namespace MetaLanguage
 			if (link != null)
 			{
 				_SelectedRelation = _CurrentModel.GetRelation(link.Text);
+				_SelectedEntity = null;
 				PropertyGrid.SelectedObject = _SelectedRelation;
 			}
 
@@ -1140,9 +1142,8 @@ namespace MetaLanguage
 			if (e.Data.GetDataPresent(NodeDragItem._GetType()))
 			{
 				NodeDragItem item = (NodeDragItem)e.Data.GetData(NodeDragItem._GetType());
-				// The shape comes from the current list selection, not from the index in the drag
-				// payload, which is only range-checked.
-				DrawNode draggedPicter = lbEntity.SelectedItems[0] as DrawNode;
+				// The shape comes from the palette row in the drag payload, taken at mouse-down.
+				DrawNode draggedPicter = lbEntity.Items[item.Index] as DrawNode;
 
 				ShapeNode node = null;
 
@@ -1204,7 +1205,7 @@ namespace MetaLanguage
 				else
 				{
 					frmCreateEntity FrmCEnt = new frmCreateEntity(_CurrentModel, _CurrentModel.MetaModel.GetEntity(draggedPicter.Text), draggedPicter.Name);
-					DrawNode parentShape = lbEntity.SelectedItems[0] as DrawNode;
+					DrawNode parentShape = draggedPicter;
 					// The metamodel entity limits how many instances may exist. -1 means no limit.
 					// For example, with a limit of 3 and 3 instances already present, the drop is
 					// refused.

@@ -58,10 +58,12 @@ namespace MetaLanguage.Tests
             return View(f).DocToClient(new PointF(b.X + b.Width / 2, b.Y + b.Height / 2));
         }
 
-        /// <summary>Drops the palette's entity item at a client point, as dragging it from the palette does.</summary>
+        /// <summary>
+        /// Drops the palette's entity item at a client point, as dragging it from the palette does;
+        /// the palette's selection is left as it is, since under Mono it follows the pointer.
+        /// </summary>
         static void Drop(frmEditor f, int item, Point at)
         {
-            Ui.Get<ListBox>(f, "lbEntity").SelectedIndex = item;
             var payload = System.Activator.CreateInstance(typeof(frmEditor).GetNestedType("NodeDragItem", System.Reflection.BindingFlags.NonPublic), item);
             var screen = View(f).PointToScreen(at);
             Ui.Call(f, "DiagramView_DragDrop", View(f), new DragEventArgs(new DataObject(payload), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
@@ -257,14 +259,23 @@ namespace MetaLanguage.Tests
                 Ui.Call(f, "PropertyGrid_PropertyValueChanged", grid, null);
                 Assert.True(Canvas(f).Nodes.Cast<ShapeNode>().Any(n => n.Text == "Figure"));
 
+                var from = Point.Empty;
                 foreach (var link in Canvas(f).Links.Cast<DiagramLink>())
                 {
-                    var from = View(f).DocToClient(new PointF((link.Origin.Bounds.X + link.Destination.Bounds.X) / 2 + 10, (link.Origin.Bounds.Y + link.Destination.Bounds.Y) / 2 + 10));
+                    from = View(f).DocToClient(new PointF((link.Origin.Bounds.X + link.Destination.Bounds.X) / 2 + 10, (link.Origin.Bounds.Y + link.Destination.Bounds.Y) / 2 + 10));
                     Click(f, from);
                     var relation = (Relation)grid.SelectedObject;
                     Assert.Equal(link.Text, relation.Name);
                     Assert.Equal(relation.Type == RelationType.Association, System.ComponentModel.TypeDescriptor.GetProperties(relation).Find("SourceRole", false) != null);
                 }
+
+                // Свойства from a link's menu opens the link, though a node was clicked before.
+                Click(f, At(f, "Circle"));
+                Click(f, from, MouseButtons.Right);
+                string opened = null;
+                Ui.On<frmCreateRelation>(r => { opened = Ui.Get<TextBox>(r, "tbName").Text; r.DialogResult = DialogResult.Cancel; });
+                Ui.Click(f, "cmProperties");
+                Assert.Equal(((Relation)grid.SelectedObject).Name, opened);
 
                 Click(f, At(f, "Label"));
                 Ui.Call(View(f), "OnKeyDown", new KeyEventArgs(Keys.Delete));

@@ -16,9 +16,9 @@ namespace MetaLanguage.Tests
         }
 
         internal static Relation Link(string name, RelationType type, Entity source, Entity target, Relation prototype = null,
-            int sourceMax = -1, int targetMin = -1)
+            int sourceMax = -1, int targetMin = 0)
         {
-            return new Relation(name, prototype, type, source, target, -1, sourceMax, targetMin, -1, new List<Attribute>(), new List<Constraint>(),
+            return new Relation(name, prototype, type, source, target, 0, sourceMax, targetMin, -1, new List<Attribute>(), new List<Constraint>(),
                 Unique.UniquePerModel, "Arrow", SystemFonts.DefaultFont, "", "", false, "", source.Model);
         }
 
