@@ -177,15 +177,22 @@ namespace MetaLanguage.Tests
             Assert.Equal(0, Ui.Pending);
         }
 
-        [Fact]
-        public void SaveAndOpen_ListsTheMetamodelAndItsModels_Once()
+        /// <summary>WithModel, with "Classes" saved through the toolbar to a new file at path.</summary>
+        static frmMain SavedTo(string path)
         {
-            var path = Path.Combine(Path.GetTempPath(), "classes-test.mlg");
             File.Delete(path);
             var main = WithModel();
             Select(main, "lvMetaModels", "Classes");
             Ui.File(path);
             Ui.Click(main, "tbSave");
+            return main;
+        }
+
+        [Fact]
+        public void SaveAndOpen_ListsTheMetamodelAndItsModels_Once()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "classes-test.mlg");
+            var main = SavedTo(path);
             Assert.True(File.Exists(path));
             Assert.False(Get(main, "Classes").Modified);
 
@@ -226,11 +233,7 @@ namespace MetaLanguage.Tests
         public void Close_AsksForAModelAddedAfterTheSave_AndYesWritesIt()
         {
             var path = Path.Combine(Path.GetTempPath(), "classes-close-test.mlg");
-            File.Delete(path);
-            var main = WithModel();
-            Select(main, "lvMetaModels", "Classes");
-            Ui.File(path);
-            Ui.Click(main, "tbSave");
+            var main = SavedTo(path);
             Ui.Name("M2");
             Ui.Click(main, "cmMetaModelCreateModel");
             Ui.Message(DialogResult.Yes);
