@@ -385,16 +385,11 @@ namespace MetaLanguage
 
             if (attr.Inheritable == true)
             {
-                // Child types hold the same object, so removal by reference works for them; their
-                // instances hold copies and are cleared by name.
+                // Child types hold the same object. The recursive call removes it from each child,
+                // from that child's instances, which hold copies, and from the child's own children.
                 foreach (Entity ent in _Children)
                 {
-                    ent.Attributes.Remove(attr);
-
-                    foreach (Model mod in _Model.InstanceModels)
-                        foreach (Entity entInst in mod.Entities)
-                            if (entInst.PrototypeEntity == ent)
-                                entInst.RemoveAttribute(attr.Name);
+                    ent.RemoveAttribute(attr.Name);
                 }
             }
         }
@@ -433,7 +428,7 @@ namespace MetaLanguage
             {
                 foreach (Entity ent in _Children)
                 {
-                    ent.Constraints.Remove(pConstraint);
+                    ent.RemoveConstraint(pConstraint);
                 }
             }
         }
@@ -446,7 +441,7 @@ namespace MetaLanguage
             {
                 foreach (Entity ent in _Children)
                 {
-                    ent.Operations.Remove(pOperation);
+                    ent.RemoveOperation(pOperation);
                 }
             }
         }

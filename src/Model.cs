@@ -371,9 +371,10 @@ namespace MetaLanguage
 
                 for (i = 0; i < pRelation.SourceEntity.Attributes.Count; i++)
                 {
-                    // Only members that came through inheritance carry the Inheritable flag, so
-                    // the child's own attributes stay.
-                    if (pRelation.SourceEntity.Attributes[i].Inheritable)
+                    // Only members the parent also holds came through this inheritance. The
+                    // child's own attributes stay, even when the child's own children have
+                    // flagged them Inheritable.
+                    if (pRelation.SourceEntity.Attributes[i].Inheritable && pRelation.TargetEntity.Attributes.Contains(pRelation.SourceEntity.Attributes[i]))
                     {
                         // Instance entities drop the copied attribute by name. They hold copies,
                         // not the shared object.
@@ -392,7 +393,7 @@ namespace MetaLanguage
 
                 for (i = 0; i < pRelation.SourceEntity.Constraints.Count; i++)
                 {
-                    if (pRelation.SourceEntity.Constraints[i].Inheritable)
+                    if (pRelation.SourceEntity.Constraints[i].Inheritable && pRelation.TargetEntity.Constraints.Contains(pRelation.SourceEntity.Constraints[i]))
                     {
                         pRelation.SourceEntity.Constraints[i].Inheritable = false;
                         pRelation.SourceEntity.Constraints.Remove(pRelation.SourceEntity.Constraints[i--]);
@@ -401,7 +402,7 @@ namespace MetaLanguage
 
                 for (i = 0; i < pRelation.SourceEntity.Operations.Count; i++)
                 {
-                    if (pRelation.SourceEntity.Operations[i].Inheritable)
+                    if (pRelation.SourceEntity.Operations[i].Inheritable && pRelation.TargetEntity.Operations.Contains(pRelation.SourceEntity.Operations[i]))
                     {
                         pRelation.SourceEntity.Operations[i].Inheritable = false;
                         pRelation.SourceEntity.Operations.Remove(pRelation.SourceEntity.Operations[i--]);
@@ -1329,6 +1330,9 @@ namespace MetaLanguage
                             ProcessRelation(pRule, in_relation);
                     }
                 }
+                // The relation leaves the path on the way back, so a branch that did not complete
+                // a path does not hold its prototype's place for the branches after it.
+                Path.Remove(pRelation);
             }
         }
         #endregion
@@ -1545,14 +1549,16 @@ namespace MetaLanguage
                         }
                         while (rel.Contains("<<"))
                         {
+                            // The nested placeholder has its own variable, so value still names
+                            // the outer placeholder that the text replaces below.
                             startIndex = rel.IndexOf("<<");
                             endIndex = rel.IndexOf(">>");
-                            value = rel.Substring(startIndex + 2, endIndex - startIndex - 2);
-                            attr = value.Split('.');
+                            string nested = rel.Substring(startIndex + 2, endIndex - startIndex - 2);
+                            attr = nested.Split('.');
                             if (attr[0] == "E")
-                                rel = rel.Replace("<<" + value + ">>", GetEntity(attr[1]).GetAttribute(attr[2]).Value.ToString());
+                                rel = rel.Replace("<<" + nested + ">>", GetEntity(attr[1]).GetAttribute(attr[2]).Value.ToString());
                             else
-                                rel = rel.Replace("<<" + value + ">>", GetRelation(attr[1]).GetAttribute(attr[2]).Value.ToString());
+                                rel = rel.Replace("<<" + nested + ">>", GetRelation(attr[1]).GetAttribute(attr[2]).Value.ToString());
                         }
                     }
                     catch
@@ -1733,14 +1739,16 @@ namespace MetaLanguage
                             rel = pEntity.GetAttribute(attr[2]).Value.ToString();
                             while (rel.Contains("<<"))
                             {
+                                // The nested placeholder has its own variable, so value still names
+                                // the outer placeholder that the text replaces below.
                                 startIndex = rel.IndexOf("<<");
                                 endIndex = rel.IndexOf(">>");
-                                value = rel.Substring(startIndex + 2, endIndex - startIndex - 2);
-                                attr = value.Split('.');
+                                string nested = rel.Substring(startIndex + 2, endIndex - startIndex - 2);
+                                attr = nested.Split('.');
                                 if (attr[0] == "E")
-                                    rel = rel.Replace("<<" + value + ">>", GetEntity(attr[1]).GetAttribute(attr[2]).Value.ToString());
+                                    rel = rel.Replace("<<" + nested + ">>", GetEntity(attr[1]).GetAttribute(attr[2]).Value.ToString());
                                 else
-                                    rel = rel.Replace("<<" + value + ">>", GetRelation(attr[1]).GetAttribute(attr[2]).Value.ToString());
+                                    rel = rel.Replace("<<" + nested + ">>", GetRelation(attr[1]).GetAttribute(attr[2]).Value.ToString());
                             }
                         }
                         catch
@@ -1749,6 +1757,13 @@ namespace MetaLanguage
                             break;
                         }
                         text = text.Replace("<<" + value + ">>", rel);
+                    }
+                    else
+                    {
+                        // A relation placeholder has no relation to read here, so it stops the
+                        // substitution like any other placeholder that cannot be filled.
+                        MessageBox.Show("Ошибка в правиле трансформации " + pRule.Name, "Ошибка при выполнении трансформации", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        break;
                     }
                 }
             }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Threading;
 using Xunit;
 using static MetaLanguage.Tests.MainWindowTests;
 
@@ -32,10 +33,21 @@ namespace MetaLanguage.Tests
             Assert.Same(shape, circle.Parent);
             Assert.Equal(new[] { "Radius", "Color", "Width" }, circle.Attributes.Select(a => a.Name));
 
+            // A grandchild loses what its grandparent removes.
+            var ring = NewEntity("Ring", meta, null);
+            Link("is", RelationType.Inheritance, ring, circle);
+            shape.RemoveAttribute("Width");
+            var round = new Constraint(shape.Attributes[0], "=", "red", "");
+            shape.AddConstraint(round);
+            shape.RemoveConstraint(round);
+            Assert.Equal(new[] { "Radius", "Color" }, ring.Attributes.Select(a => a.Name));
+            Assert.Empty(ring.Constraints);
+
+            // The child keeps its own attributes, though its own child has flagged them.
             meta.DeleteRelation(inheritance);
             Assert.Null(circle.Parent);
             Assert.Equal(new[] { "Radius" }, circle.Attributes.Select(a => a.Name));
-            Assert.Equal(new[] { "Color", "Width" }, shape.Attributes.Select(a => a.Name));
+            Assert.Equal(new[] { "Color" }, shape.Attributes.Select(a => a.Name));
         }
 
         [Fact]
@@ -83,6 +95,46 @@ namespace MetaLanguage.Tests
             meta.AddRule(rule);
 
             Assert.Equal("1-2-3;", model.TransformationMT());
+        }
+
+        [Fact]
+        public void TransformationMT_BacksOutOfABranchThatEndsShortOfThePath()
+        {
+            var meta = NewModel("Boxes");
+            var box = NewEntity("Box", meta, null);
+            var a = Link("a", RelationType.Association, box, box);
+            var b = Link("b", RelationType.Association, box, box);
+            var c = Link("c", RelationType.Association, box, box);
+            var model = NewModel("M", meta);
+            var x = new[] { "x", "y", "z", "w", "v" }.Select(n => NewEntity(n, model, box)).ToArray();
+            // a1 starts the path; b1 leads nowhere, and the path goes on through b2 and c1.
+            Link("a1", RelationType.Association, x[0], x[1], a);
+            Link("b1", RelationType.Association, x[0], x[2], b);
+            Link("b2", RelationType.Association, x[1], x[3], b);
+            Link("c1", RelationType.Association, x[3], x[4], c);
+            meta.AddRule(new Rule("r", new List<Entity> { box }, new List<Relation> { a, b, c }, "found;"));
+
+            Assert.Equal("found;", model.TransformationMT());
+        }
+
+        [Fact]
+        public void TransformationMT_FillsNestedPlaceholders_AndStopsAtOneItCannotFill()
+        {
+            var meta = NewModel("Boxes");
+            var box = NewEntity("Box", meta, null, new Attribute("Title", AttributeType.str, false, "", ""));
+            var model = NewModel("M", meta);
+            NewEntity("b1", model, box).GetAttribute("Title").Value = "<<E.b2.Title>>";
+            NewEntity("b2", model, box).GetAttribute("Title").Value = "deep";
+            meta.AddRule(new Rule("r", new List<Entity> { box }, new List<Relation>(), "<<E.Box.Title>>;<<R.holds.Count>>"));
+            Ui.Message();
+            Ui.Message();
+
+            string text = null;
+            var run = new Thread(() => text = model.TransformationMT()) { IsBackground = true };
+            run.Start();
+            Assert.True(run.Join(5000), "the substitution does not end");
+            Assert.Equal("deep;<<R.holds.Count>>deep;<<R.holds.Count>>", text);
+            Assert.Equal(0, Ui.Pending);
         }
 
         [Fact]
