@@ -33,21 +33,29 @@ namespace MetaLanguage.Tests
             Assert.Same(shape, circle.Parent);
             Assert.Equal(new[] { "Radius", "Color", "Width" }, circle.Attributes.Select(a => a.Name));
 
-            // A grandchild loses what its grandparent removes.
+            // A grandchild and its instances lose what the grandparent removes; a new attribute
+            // reaches a child's instance once.
             var ring = NewEntity("Ring", meta, null);
             Link("is", RelationType.Inheritance, ring, circle);
+            var model = NewModel("M", meta);
+            var c1 = NewEntity("c1", model, circle);
+            var r1 = NewEntity("r1", model, ring);
             shape.RemoveAttribute("Width");
+            shape.AddAttribute(new Attribute("Depth", AttributeType.integer, false, 0, ""));
             var round = new Constraint(shape.Attributes[0], "=", "red", "");
             shape.AddConstraint(round);
             shape.RemoveConstraint(round);
-            Assert.Equal(new[] { "Radius", "Color" }, ring.Attributes.Select(a => a.Name));
+            Assert.Equal(new[] { "Radius", "Color", "Depth" }, ring.Attributes.Select(a => a.Name));
+            Assert.Equal(new[] { "Radius", "Color", "Depth" }, r1.Attributes.Select(a => a.Name));
+            Assert.Equal(new[] { "Radius", "Color", "Depth" }, c1.Attributes.Select(a => a.Name));
             Assert.Empty(ring.Constraints);
+            Assert.Empty(Ui.Messages);
 
             // The child keeps its own attributes, though its own child has flagged them.
             meta.DeleteRelation(inheritance);
             Assert.Null(circle.Parent);
             Assert.Equal(new[] { "Radius" }, circle.Attributes.Select(a => a.Name));
-            Assert.Equal(new[] { "Color" }, shape.Attributes.Select(a => a.Name));
+            Assert.Equal(new[] { "Color", "Depth" }, shape.Attributes.Select(a => a.Name));
         }
 
         [Fact]
@@ -138,7 +146,7 @@ namespace MetaLanguage.Tests
         }
 
         [Fact]
-        public void DeletingARelationType_RemovesEachOfItsInstances()
+        public void DeletingARelationType_OrZeroingAnEntityTypesCount_RemovesEachInstance()
         {
             var meta = NewModel("Boxes");
             var box = NewEntity("Box", meta, null);
@@ -152,6 +160,8 @@ namespace MetaLanguage.Tests
             meta.DeleteRelation(holds);
             Assert.Empty(model.Relations);
             Assert.Empty(b1.Relations);
+            box.InstancesCount = 0;
+            Assert.Empty(model.Entities);
         }
 
         [Fact]
