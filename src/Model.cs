@@ -1899,6 +1899,7 @@ namespace MetaLanguage
                             ProcessRelationMM(pRule, in_relation);
                     }
                 }
+                Path.Remove(pRelation);
             }
         }
         private bool ContainsInRuleMM(RuleMM pRule, Relation pRelation)
@@ -1948,8 +1949,11 @@ namespace MetaLanguage
                 if (position == null)
                     position = prototype;
                 
+                // An entity that an earlier path already made under this name is used again.
                 if (_NewModel.GetEntity(name) == null)
                     newEntities.Add(new Entity(name, prototype.InstancesCount, list, new List<Operation>(), new List<Constraint>(), prototype.UniqueFlag, prototype.Description, _NewModel, prototype, prototype.PictureElementName, prototype.PictureFileName, position.Position, prototype.TextFont, prototype.FillColor));
+                else
+                    newEntities.Add(_NewModel.GetEntity(name));
             }
 
             // A rule with relations only on the left and nothing on the right links the path's

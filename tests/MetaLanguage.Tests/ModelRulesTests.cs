@@ -126,6 +126,29 @@ namespace MetaLanguage.Tests
         }
 
         [Fact]
+        public void TransformationMM_TwoPathsThroughOneEntity_BuildOneEntity()
+        {
+            var meta = NewModel("Boxes");
+            var box = NewEntity("Box", meta, null, new Attribute("Title", AttributeType.str, false, "", ""));
+            var item = NewEntity("Item", meta, null);
+            var holds = Link("holds", RelationType.Association, box, item);
+            var tables = NewModel("Tables");
+            var table = NewEntity("Table", tables, null, new Attribute("Name", AttributeType.str, false, "", ""));
+            var model = NewModel("M", meta);
+            var b1 = NewEntity("b1", model, box);
+            b1.GetAttribute("Title").Value = "t";
+            Link("h1", RelationType.Association, b1, NewEntity("i1", model, item), holds);
+            Link("h2", RelationType.Association, b1, NewEntity("i2", model, item), holds);
+            var rule = new RuleMM("r", new List<Entity> { box, item }, new List<Relation> { holds }, new List<Entity> { table }, new List<Relation>(), tables);
+            rule.Mappings.Add(new Mapping(table, null, table.Attributes[0], box, null, box.Attributes[0]));
+            meta.AddRuleMM(rule);
+
+            Ui.Name("T1");
+            Assert.Equal(new[] { "t" }, model.TransformationMM(tables).Entities.Select(e => e.Name));
+            Assert.Empty(Ui.Messages);
+        }
+
+        [Fact]
         public void TransformationMT_FillsNestedPlaceholders_AndStopsAtOneItCannotFill()
         {
             var meta = NewModel("Boxes");
