@@ -784,10 +784,10 @@ namespace MetaLanguage
         /// </summary>
         void lvMetaModels_SelectedIndexChanged(object sender, EventArgs e)
         {
+            lvModels.Items.Clear();
+            lvEntities.Items.Clear();
             if (lvMetaModels.SelectedItems.Count > 0)
             {
-                lvModels.Items.Clear();
-                lvEntities.Items.Clear();
                 Model M = GetModel(lvMetaModels.SelectedItems[0].Text.Trim());
                 if (M != null)
                 {
@@ -808,9 +808,9 @@ namespace MetaLanguage
         /// </summary>
         void lvModels_SelectedIndexChanged(object sender, EventArgs e)
         {
+            lvEntities.Items.Clear();
             if (lvModels.SelectedItems.Count > 0)
             {
-                lvEntities.Items.Clear();
                 Model M = GetModel(lvModels.SelectedItems[0].Text);
                 if (M != null)
                 {
@@ -999,7 +999,7 @@ namespace MetaLanguage
                     MessageBox.Show("Не удалось создать модель. Не выбрана метамодель для создания модели. Выберите метамодель.", 
                         "Ошибка при создании модели", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            if (model != null)
+            if ((model != null) && (model.Name != ""))
                 Models.Add(model);
         }
 
@@ -1012,10 +1012,20 @@ namespace MetaLanguage
             {
                 System.Runtime.Serialization.IFormatter BF =
                     new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                Stream SF = new FileStream(open_dialog.FileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-                Model Mod = (Model)BF.Deserialize(SF);
+                BF.Binder = new ModelFileBinder();
+                Model Mod;
+                try
+                {
+                    using (Stream SF = new FileStream(open_dialog.FileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+                        Mod = (Model)BF.Deserialize(SF);
+                }
+                catch (System.Runtime.Serialization.SerializationException)
+                {
+                    MessageBox.Show("Файл не является файлом модели или повреждён",
+                        "Ошибка при открытии модели", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 Mod.Modified = false;
-                SF.Close();
                 if (GetModel(Mod.Name)==null)
                 {
                     Models.Add(Mod);
@@ -1026,6 +1036,29 @@ namespace MetaLanguage
                 else
                     MessageBox.Show("Данная модель уже открыта", 
                         "Ошибка при открытии модели", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// Пропускает при открытии файла модели только типы программы, их списки и типы
+        /// System.Drawing, которые хранят сущности и связи; любой другой тип прерывает чтение
+        /// </summary>
+        private class ModelFileBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type T = Type.GetType(typeName + ", " + assemblyName);
+                if (T == null || !Allowed(T))
+                    throw new System.Runtime.Serialization.SerializationException("Недопустимый тип в файле модели: " + typeName);
+                return T;
+            }
+
+            private static bool Allowed(Type T)
+            {
+                if (T.IsGenericType)
+                    return T.GetGenericTypeDefinition() == typeof(List<>) && Allowed(T.GetGenericArguments()[0]);
+                return T.Assembly == typeof(Model).Assembly || T == typeof(System.Drawing.Font) || T == typeof(System.Drawing.FontStyle) ||
+                    T == typeof(System.Drawing.GraphicsUnit) || T == typeof(System.Drawing.Color) || T == typeof(System.Drawing.RectangleF);
             }
         }
 

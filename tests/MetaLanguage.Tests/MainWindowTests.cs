@@ -99,6 +99,8 @@ namespace MetaLanguage.Tests
 
             Select(main, "lvModels", "M1");
             Assert.Equal(new[] { "n1" }, Items(main, "lvEntities"));
+            Select(main, "lvModels", "");
+            Assert.Empty(Items(main, "lvEntities"));
 
             Ui.Name("Alone");
             Ui.Click(main, "mmCreate");
@@ -106,6 +108,14 @@ namespace MetaLanguage.Tests
             Select(main, "lvMetaModels", "Alone");
             Assert.Empty(Items(main, "lvModels"));
             Assert.Equal(new[] { "Lonely" }, Items(main, "lvEntities"));
+
+            // With no metamodel selected no entity is left to act on.
+            Select(main, "lvMetaModels", "");
+            Assert.Empty(Items(main, "lvModels"));
+            Assert.Empty(Items(main, "lvEntities"));
+            Ui.Message();
+            Ui.Click(main, "cmEntityProperties");
+            Assert.StartsWith("Сущность не выбрана", Ui.Messages.Single());
         }
 
         [Fact]
@@ -195,6 +205,11 @@ namespace MetaLanguage.Tests
             var main = SavedTo(path);
             Assert.True(File.Exists(path));
             Assert.False(Get(main, "Classes").Modified);
+            var node = Get(main, "Classes").Entities.Single();
+            node.TextFont = new Font(FontFamily.GenericSerif, 14f, FontStyle.Bold);
+            node.FillColor = Color.FromArgb(200, 10, 20, 30);
+            node.PictureFileName = "node.png";
+            Ui.Click(main, "tbSave");
 
             var second = Open();
             Ui.File(path);
@@ -203,12 +218,26 @@ namespace MetaLanguage.Tests
             Select(second, "lvMetaModels", "Classes");
             Assert.Equal(new[] { "M1" }, Items(second, "lvModels"));
             Assert.Equal("n1", Get(second, "M1").Entities.Single().Name);
+            var opened = Get(second, "Classes").Entities.Single();
+            Assert.Equal(FontStyle.Bold, opened.TextFont.Style);
+            Assert.Equal(Color.FromArgb(200, 10, 20, 30), opened.FillColor);
+            Assert.Equal("node.png", opened.PictureFileName);
 
             Ui.File(path);
             Ui.Message();
             Ui.Click(second, "tbOpen");
             Assert.Equal("Данная модель уже открыта", Ui.Messages.Single());
             Assert.Single(Items(second, "lvMetaModels"));
+
+            // A file that holds a type the program does not save is not opened.
+            node.Attributes.Add(new Attribute("Since", AttributeType.str, false, new System.Version(1, 2), ""));
+            Ui.Click(main, "tbSave");
+            var third = Open();
+            Ui.File(path);
+            Ui.Message();
+            Ui.Click(third, "mmOpen");
+            Assert.StartsWith("Файл не является файлом модели", Ui.Messages.Single());
+            Assert.Empty(Items(third, "lvMetaModels"));
         }
 
         [Fact]
