@@ -41,9 +41,10 @@ namespace MetaLanguage
             foreach (Entity vEntity in _SourceModel.Entities)
             {
                 // When the model has a metamodel, each entity uses the shape named by its
-                // PictureElementName. Without one, every entity is drawn as RoundRect.
+                // PictureElementName. Without one, or when that name is blank or unknown, the
+                // entity is drawn as RoundRect.
                 if (_SourceModel.MetaModel != null) 
-                    vCurrentNode = Diagram.Factory.CreateShapeNode(vEntity.Position, GetEntityShape(vEntity.PictureElementName).Template);
+                    vCurrentNode = Diagram.Factory.CreateShapeNode(vEntity.Position, (GetEntityShape(vEntity.PictureElementName) ?? GetEntityShape("RoundRect")).Template);
                 else
                     vCurrentNode = Diagram.Factory.CreateShapeNode(vEntity.Position, GetEntityShape("RoundRect").Template);
 
@@ -51,7 +52,8 @@ namespace MetaLanguage
                 // reaches the file system. A missing file falls back to a text-only node.
                 if (vEntity.PictureFileName != "" && File.Exists(vEntity.PictureFileName))
                 {
-                    vCurrentNode.Image = System.Drawing.Image.FromFile(vEntity.PictureFileName);
+                    // The picture is read into memory, so the file is not kept locked.
+                    vCurrentNode.Image = System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(vEntity.PictureFileName)));
                     // With a picture, the caption moves to the top of the node. Without one, it
                     // stays vertically centred.
                     vCurrentNode.TextFormat.LineAlignment = System.Drawing.StringAlignment.Near;
@@ -837,9 +839,9 @@ namespace MetaLanguage
                     // This keeps list text and model rule names in step for later name lookups.
                     _SourceModel.AddRuleMM(vRuleMM);
                     lvRules.Items.Add(vRuleMM.Name);
+                    _SourceModel.Modified = true;
                 }
-                // Modified is set whether the editor returned OK or not.
-                _SourceModel.Modified = true;
+                vfrmCreateRuleMM.Dispose();
 
             }
             else
@@ -869,6 +871,7 @@ namespace MetaLanguage
                             pRule.Name = vfrmCreateRuleMM.RuleName;
                             lvRules.SelectedItems[0].Text = pRule.Name;
                         }
+                        vfrmCreateRuleMM.Dispose();
                     }
                     // Modified is set even when no rule matched or the editor was cancelled.
                     _SourceModel.Modified = true;
@@ -903,6 +906,7 @@ namespace MetaLanguage
                         pRule.Name = vfrmCreateRuleMM.RuleName;
                         lvRules.SelectedItems[0].Text = pRule.Name;
                     }
+                    vfrmCreateRuleMM.Dispose();
                 }
                 _SourceModel.Modified = true;
 

@@ -375,9 +375,9 @@ namespace MetaLanguage {
             foreach ( Entity item in _CurrentModel.Entities ) {
                 if ( _CurrentModel.MetaModel == null )
                     lNode = Diagram.Factory.CreateShapeNode(item.Position, GetEntityShape("RoundRect").Template);
-                else lNode = Diagram.Factory.CreateShapeNode(item.Position, GetEntityShape(item.PictureElementName).Template);
+                else lNode = Diagram.Factory.CreateShapeNode(item.Position, (GetEntityShape(item.PictureElementName) ?? GetEntityShape("RoundRect")).Template);
                 if ( item.PictureFileName != "" && System.IO.File.Exists(item.PictureFileName) ) {
-                    lNode.Image = System.Drawing.Image.FromFile(item.PictureFileName);
+                    lNode.Image = System.Drawing.Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(item.PictureFileName)));
                     lNode.TextFormat.LineAlignment = System.Drawing.StringAlignment.Near;
                 } else {
                     lNode.TextFormat.LineAlignment = System.Drawing.StringAlignment.Center;
@@ -499,8 +499,9 @@ namespace MetaLanguage {
                     lRule.Text = lForm.CodeText;
                     _CurrentModel.AddRule(lRule);
                     lvRules.Items.Add(lRule.Name);
+                    _CurrentModel.Modified = true;
                 }
-                _CurrentModel.Modified = true;
+                lForm.Dispose();
             } else {
                 System.Windows.Forms.MessageBox.Show("Не выбран ни один объект для левой части правила",
                                                      "Ошибка при создании правила",
@@ -523,9 +524,10 @@ namespace MetaLanguage {
                         lRule.Name = lForm.RuleName;
                         lRule.Text = lForm.CodeText;
                         lvRules.SelectedItems[0].Text = lRule.Name;
+                        _CurrentModel.Modified = true;
                     }
+                    lForm.Dispose();
                 }
-                _CurrentModel.Modified = true;
             }
         }
 
@@ -547,9 +549,10 @@ namespace MetaLanguage {
                         lRule.Name = lForm.RuleName;
                         lRule.Text = lForm.CodeText;
                         lvRules.SelectedItems[0].Text = lRule.Name;
+                        _CurrentModel.Modified = true;
                     }
+                    lForm.Dispose();
                 }
-                _CurrentModel.Modified = true;
             } else {
                 System.Windows.Forms.MessageBox.Show("Выберите правило для изменения",
                                                      "Ошибка при изменении правила",

@@ -152,6 +152,14 @@ namespace MetaLanguage.Tests
                 Assert.Empty(meta.RulesMM);
             });
             Assert.Equal(0, Ui.Pending);
+
+            // A model's entity whose shape name is blank is drawn in the default shape.
+            var m1 = Get(main, "M1");
+            m1.Entities[0].PictureElementName = "";
+            using (var f = new frmTransformationMM(m1, Get(main, "Tables")))
+                Assert.Equal(2, Ui.Get<Diagram>(f, "Diagram").Nodes.Count);
+            using (var f = new frmTransformationMT(m1))
+                Assert.Equal(2, Ui.Get<Diagram>(f, "Diagram").Nodes.Count);
         }
 
         [Fact]
