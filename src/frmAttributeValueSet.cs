@@ -74,6 +74,8 @@ namespace MetaLanguage
 
         private void btnSave_Click(object sender, EventArgs e)
         {
+            // Converted values wait here until every row has passed; null keeps the old Value.
+            object[] values = new object[_Attributes.Count];
             for (int i = 0; i < _Attributes.Count; i++)
             {
                 // Input made only of whitespace counts as empty. The first missing mandatory value
@@ -85,8 +87,8 @@ namespace MetaLanguage
                 }
                 else
                 {
-                    // Values are written as each row is checked. An error on a later row leaves
-                    // earlier attributes already updated.
+                    // Values are only collected as each row is checked, so an error on a later
+                    // row leaves every attribute as it was.
                     switch (_Attributes[i].Type)
                     {
                         case AttributeType.integer:
@@ -95,7 +97,7 @@ namespace MetaLanguage
                                 
                                 // An empty optional field fails conversion here, and its previous
                                 // Value is kept. Parsing follows the current culture.
-                                _Attributes[i].Value = Convert.ToInt32(TextBoxes[i].Text.Trim());
+                                values[i] = Convert.ToInt32(TextBoxes[i].Text.Trim());
                                 
                             }
                             catch
@@ -113,7 +115,7 @@ namespace MetaLanguage
                             {
                                 
                                 // Only "true" or "false" are accepted, in any letter case.
-                                _Attributes[i].Value = Convert.ToBoolean(TextBoxes[i].Text.Trim());
+                                values[i] = Convert.ToBoolean(TextBoxes[i].Text.Trim());
                                 
                             }
                             catch
@@ -129,7 +131,7 @@ namespace MetaLanguage
                         case AttributeType.real:
                             try
                             {
-                                _Attributes[i].Value = Convert.ToDouble(TextBoxes[i].Text.Trim());
+                                values[i] = Convert.ToDouble(TextBoxes[i].Text.Trim());
 
                             }
                             catch
@@ -145,7 +147,7 @@ namespace MetaLanguage
                         case AttributeType.str:
                             try
                             {
-                                _Attributes[i].Value = TextBoxes[i].Text.Trim(); 
+                                values[i] = TextBoxes[i].Text.Trim(); 
                             }
                             catch
                             {
@@ -160,6 +162,10 @@ namespace MetaLanguage
                     }
                 }
             }
+
+            for (int i = 0; i < _Attributes.Count; i++)
+                if (values[i] != null)
+                    _Attributes[i].Value = values[i];
 
             // OK is set only after every row has been checked.
             DialogResult = DialogResult.OK;

@@ -1008,6 +1008,10 @@ namespace MetaLanguage
                         _EntityAttributes.Add(new Attribute(tt, at, m, value,
                                 lvAttributes.Items[i].SubItems[3].Text.Trim()));
                     }
+                    // A new entity's constraints were made on the attribute objects just replaced,
+                    // so each is pointed at the rebuilt attribute of the same name.
+                    for (int i = 0; _Entity == null && i < _EntityConstraints.Count; i++)
+                        _EntityConstraints[i].Attribute = GetAttribute(_EntityConstraints[i].Attribute.Name) ?? _EntityConstraints[i].Attribute;
                     // This maps the visible combo text back to Unique. The strings must match the
                     // items in InitializeComponent and the texts set in the Load handler exactly,
                     // otherwise _EntityUnique keeps its earlier value.

@@ -740,7 +740,10 @@ namespace MetaLanguage
                 _SourceMultiplicityMax = Convert.ToInt32(nudSourceMax.Value);
             else
                 if (nudSourceMax.Value < _SourceMultiplicityMin)
+                {
                     nudSourceMin.Value = Convert.ToInt32(nudSourceMax.Value);
+                    _SourceMultiplicityMax = Convert.ToInt32(nudSourceMax.Value);
+                }
                 else
                     _SourceMultiplicityMax = Convert.ToInt32(nudSourceMax.Value);
         }
@@ -755,7 +758,10 @@ namespace MetaLanguage
                 _TargetMultiplicityMax = Convert.ToInt32(nudTargetMax.Value);
             else
                 if (nudTargetMax.Value < _TargetMultiplicityMin)
+                {
                     nudTargetMin.Value = Convert.ToInt32(nudTargetMax.Value);
+                    _TargetMultiplicityMax = Convert.ToInt32(nudTargetMax.Value);
+                }
                 else
                     _TargetMultiplicityMax = Convert.ToInt32(nudTargetMax.Value);
         }
@@ -1126,11 +1132,12 @@ namespace MetaLanguage
             {
                 // With a prototype every constraint is shown. Without one, only constraints that
                 // are not inheritable are listed, so list rows can be fewer than
-                // _RelationConstraints entries.
+                // _RelationConstraints entries; each row keeps its constraint in Tag.
                 if (_PrototypeRelation != null || !consr.Inheritable) 
                 {
                     ListViewItem item;
                     item = lvConstraints.Items.Add(consr.Attribute.Name);
+                    item.Tag = consr;
                     item.SubItems.Add(consr.Sign);
                     item.SubItems.Add(consr.Value.ToString());
                     item.SubItems.Add(consr.ErrorMessage);
@@ -1522,6 +1529,7 @@ namespace MetaLanguage
 
                     ListViewItem Item;
                     Item = lvConstraints.Items.Add(cons.Attribute.Name);
+                    Item.Tag = cons;
                     Item.SubItems.Add(cons.Sign);
                     Item.SubItems.Add(cons.Value.ToString());
                     Item.SubItems.Add(cons.ErrorMessage);
@@ -1536,7 +1544,7 @@ namespace MetaLanguage
             if (lvConstraints.SelectedItems.Count > 0)
             {
                 /// Нашли
-                Constraint cons = _RelationConstraints[lvConstraints.SelectedIndices[0]];
+                Constraint cons = (Constraint)lvConstraints.SelectedItems[0].Tag;
                 frmCreateConstraint frm = new frmCreateConstraint(_SourceEntity.Attributes, _TargetEntity.Attributes, _Model, cons.Attribute, cons.Sign, cons.Value, cons.ErrorMessage);
                 if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
@@ -1563,7 +1571,7 @@ namespace MetaLanguage
             if (lvConstraints.SelectedItems.Count > 0)
             {
                 /// Нашли
-                Constraint cons = _RelationConstraints[lvConstraints.SelectedIndices[0]];
+                Constraint cons = (Constraint)lvConstraints.SelectedItems[0].Tag;
 
                 // When editing, this is the same list as _RelationConstraints.
                 if (_Relation != null)

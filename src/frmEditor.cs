@@ -31,6 +31,8 @@ namespace MetaLanguage
 		private ToolStripMenuItem cmProperties;
 		private Entity _SelectedEntity = null;
 		private Relation _SelectedRelation = null;
+		// The node or link last clicked, whose text shows _SelectedEntity or _SelectedRelation.
+		private DiagramItem _SelectedItem = null;
 
 
 		private static List<DrawNode> _EntityPicterElements = null;
@@ -953,6 +955,7 @@ namespace MetaLanguage
 			{
 				_SelectedEntity = _CurrentModel.GetEntity(node.Text);
 				_SelectedRelation = null;
+				_SelectedItem = node;
 				PropertyGrid.SelectedObject = _SelectedEntity;
 			}
 
@@ -974,6 +977,7 @@ namespace MetaLanguage
 			{
 				_SelectedRelation = _CurrentModel.GetRelation(link.Text);
 				_SelectedEntity = null;
+				_SelectedItem = link;
 				PropertyGrid.SelectedObject = _SelectedRelation;
 			}
 
@@ -1073,6 +1077,9 @@ namespace MetaLanguage
 			}
 
 			System.Drawing.Bitmap bitmap = SmallDiagram.CreateImage();
+			// The picture is loaded for this one draw, so it is released, with its file, here.
+			if (node.Image != null)
+				node.Image.Dispose();
 			Rectangle destRect = new Rectangle(e.Bounds.Left + 3, e.Bounds.Top + 4, 24, 24);
 			e.Graphics.DrawImage(bitmap, destRect, 1, 1, 26, 26, GraphicsUnit.Pixel);
 			bitmap.Dispose();
@@ -1147,7 +1154,7 @@ namespace MetaLanguage
 
 				ShapeNode node = null;
 
-				if ((item.Index >= 0) && (item.Index < _EntityPicterElements.Count))
+				if ((item.Index >= 0) && (item.Index < lbEntity.Items.Count))
 				{
 
 					// Screen coordinates of the drop are turned into client pixels and then into
@@ -1183,6 +1190,7 @@ namespace MetaLanguage
 							Entity entity = new Entity(FrmCEnt.EntityName, FrmCEnt.InstancesCount, FrmCEnt.EntityAttributes,
 								FrmCEnt.EntityOperations, FrmCEnt.EntityConstraints, FrmCEnt.EntityUnique, FrmCEnt.EntityDescription,
 								_CurrentModel, FrmCEnt.PrototypeEntity, FrmCEnt.PictureElementName, FrmCEnt.PictureFileName, node.Bounds, node.Font, ((node.Brush as MindFusion.Drawing.SolidBrush).Color));
+							_Modified = true;
 							if (node != null)
 							{
 								node.Text = FrmCEnt.EntityName;
@@ -1217,6 +1225,7 @@ namespace MetaLanguage
 							Entity entity = new Entity(FrmCEnt.EntityName, FrmCEnt.InstancesCount, FrmCEnt.EntityAttributes,
 								FrmCEnt.EntityOperations, FrmCEnt.EntityConstraints, FrmCEnt.PrototypeEntity.UniqueFlag, FrmCEnt.EntityDescription,
 								_CurrentModel, FrmCEnt.PrototypeEntity, FrmCEnt.PictureElementName, FrmCEnt.PictureFileName, node.Bounds, FrmCEnt.PrototypeEntity.TextFont, FrmCEnt.PrototypeEntity.FillColor);
+							_Modified = true;
 							if (node != null)
 							{
 								node.Text = FrmCEnt.EntityName;
@@ -1271,6 +1280,7 @@ namespace MetaLanguage
 		{
 			ShapeNode node = e.Node as ShapeNode;
 			_CurrentModel.DeleteEntity(node.Text);
+			_Modified = true;
 		}
 
 		private void lbEntity_MeasureItem(object sender, System.Windows.Forms.MeasureItemEventArgs e)
@@ -1293,6 +1303,7 @@ namespace MetaLanguage
 		private void Diagram_LinkDeleting(object sender, MindFusion.Diagramming.LinkValidationEventArgs e)
 		{
 			_CurrentModel.DeleteRelation(e.Link.Text);
+			_Modified = true;
 		}
 
 		private void lbRelation_MeasureItem(object sender, System.Windows.Forms.MeasureItemEventArgs e)
@@ -1301,13 +1312,12 @@ namespace MetaLanguage
 		}
 
 		/// <summary>
-		/// Sets the head shape for links the user draws next. The index is checked against the full
-		/// connector palette, not against the list box count.
+		/// Sets the head shape for links the user draws next.
 		/// </summary>
 		private void lbRelation_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			int index = lbRelation.SelectedIndex;
-			if ((index >= 0) && (index < _RelationPicterElements.Count))
+			if ((index >= 0) && (index < lbRelation.Items.Count))
 			{
 				DrawConnector dlink = lbRelation.Items[index] as DrawConnector;
 				Diagram.LinkHeadShape = dlink.Head;
@@ -1380,6 +1390,7 @@ namespace MetaLanguage
 							// The link text becomes the key by which the relation is found again
 							// in this model.
 							e.Link.Text = relation.Name;
+							_Modified = true;
 						}
 						else
 						{
@@ -1416,6 +1427,7 @@ namespace MetaLanguage
 									metarelation.UniqueFlag, FrmCRel.RelationPicterElementName, metarelation.TextFont, FrmCRel.RelationSourceRole,
 									FrmCRel.RelationTargetRole, FrmCRel.Bidirectional, FrmCRel.RelationDescription, _CurrentModel);
 								e.Link.Text = relation.Name;
+								_Modified = true;
 							}
 							else
 							{
@@ -1432,33 +1444,34 @@ namespace MetaLanguage
 		}
 
 		/// <summary>
-		/// Pushes edited entity or relation values back to the first selected node or link, and
+		/// Pushes edited entity or relation values back to the node or link last clicked, and
 		/// records the change as an undoable command.
 		/// </summary>
 		private void PropertyGrid_PropertyValueChanged(object s, System.Windows.Forms.PropertyValueChangedEventArgs e)
 		{
 			PropertyGrid.Refresh();
 			_Modified = true;
-			if (Diagram.Selection.Nodes.Count > 0)
+			if (_SelectedEntity != null)
 			{
-				ShapeNode node = Diagram.Selection.Nodes[0] as ShapeNode;
+				ShapeNode node = _SelectedItem as ShapeNode;
 				if (node == null)
 					return;
+				// The command is made before the change, so it keeps the state that undo restores.
+				ChangeItemCmd cmd = new ChangeItemCmd(node, "Property change");
 				node.Text = _SelectedEntity.Name;
 				node.Font = _SelectedEntity.TextFont;
 				node.Brush = new MindFusion.Drawing.SolidBrush(_SelectedEntity.FillColor);
-				ChangeItemCmd cmd = new ChangeItemCmd(node, "Property change");
 				cmd.Execute();
 			}
 			else
-				if (Diagram.Selection.Links.Count > 0)
+				if (_SelectedRelation != null)
 				{
-					DiagramLink link = Diagram.Selection.Links[0];
+					DiagramLink link = _SelectedItem as DiagramLink;
 					if (link == null)
 						return;
+					ChangeItemCmd cmd = new ChangeItemCmd(link, "Property change");
 					link.Text = _SelectedRelation.Name;
 					link.Font = _SelectedRelation.TextFont;
-					ChangeItemCmd cmd = new ChangeItemCmd(link, "Property change");
 					cmd.Execute();
 				}
 		}
@@ -1471,10 +1484,14 @@ namespace MetaLanguage
 			if (_SelectedEntity != null)
 			{
 				_SelectedEntity.Modify();
+				_SelectedItem.Text = _SelectedEntity.Name;
 			}
 			else
 				if (_SelectedRelation != null)
+				{
 					_SelectedRelation.Modify();
+					_SelectedItem.Text = _SelectedRelation.Name;
+				}
 		}
 
 		private void Diagram_NodeDoubleClicked(object sender, MindFusion.Diagramming.NodeEventArgs e)
@@ -1486,9 +1503,9 @@ namespace MetaLanguage
 			if (node != null)
 			{
 				Entity entity = _CurrentModel.GetEntity(node.Text);
-				entity.Modify();
-				if (node == null)
+				if (entity == null)
 					return;
+				entity.Modify();
 				node.Text = entity.Name;
 			}
 		}
@@ -1502,9 +1519,9 @@ namespace MetaLanguage
 			if (link != null)
 			{
 				Relation relation = _CurrentModel.GetRelation(link.Text);
-				relation.Modify();
 				if (relation == null)
 					return;
+				relation.Modify();
 				link.Text = relation.Name;
 			}
 		}

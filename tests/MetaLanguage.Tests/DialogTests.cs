@@ -1,7 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using static MetaLanguage.Tests.EditorTests;
 using static MetaLanguage.Tests.MainWindowTests;
+using static MetaLanguage.Tests.ModelRulesTests;
 
 namespace MetaLanguage.Tests
 {
@@ -35,6 +38,54 @@ namespace MetaLanguage.Tests
             Assert.Equal(DialogResult.OK, TwoTries(attribute, "tbDefaultValue", "abc", "12", "btnCreate"));
             Assert.Equal(12, attribute.AttributeDefaultValue);
             Assert.Equal(new[] { "Не введено имя модели. Введите имя", "Введено некоректное значение по умолчанию для атрибута типа Целый" }, Ui.Messages);
+        }
+
+        [Fact]
+        public void ValueDialog_RefusingALaterRowAndCancelling_KeepsEveryValue()
+        {
+            Ui.Reset();
+            var attributes = new List<Attribute> { new Attribute("A", AttributeType.integer, false, null, ""), new Attribute("B", AttributeType.integer, false, null, "") };
+            attributes[0].Value = 1;
+            Ui.On<frmAttributeValueSet>(v =>
+            {
+                Ui.Get<List<TextBox>>(v, "TextBoxes")[0].Text = "5";
+                Ui.Get<List<TextBox>>(v, "TextBoxes")[1].Text = "x";
+                Ui.Message();
+                Ui.Click(v, "btnSave");
+                Ui.Click(v, "btnCancel");
+            });
+            Assert.Equal(DialogResult.Cancel, new frmAttributeValueSet(attributes).ShowDialog());
+            Assert.Equal(1, attributes[0].Value);
+        }
+
+        [Fact]
+        public void RelationDialog_LeavesEmptyNumbersUnset_AndDeletesTheChosenConstraint()
+        {
+            var main = WithModel();
+            var meta = Get(main, "Classes");
+            var box = NewEntity("Box", meta, null, new Attribute("Width", AttributeType.integer, false, 0, ""));
+            var type = new frmCreateRelation(meta, null, "Arrow", box, meta.GetEntity("Node"));
+            Ui.On<frmCreateRelation>(r =>
+            {
+                Ui.Set(r, "tbName", "holds");
+                AddAttribute(r, "Count", "Целый", "");
+                AddConstraint(r, "Width", ">", "1", "too small");
+                Ui.Get<ListView>(r, "lvConstraints").Items[0].Selected = true;
+                Ui.Click(r, "btnConstraintDelete");
+                Ui.Click(r, "btnCreate");
+            });
+            Assert.Equal(DialogResult.OK, type.ShowDialog());
+            Assert.Equal("Count", type.RelationAttributes.Single().Name);
+            Assert.Empty(type.RelationConstraints);
+
+            var holds = Link("holds", RelationType.Association, box, meta.GetEntity("Node"));
+            holds.Attributes.Add(type.RelationAttributes[0]);
+            var model = Get(main, "M1");
+            var instance = new frmCreateRelation(model, holds, "Arrow", NewEntity("b1", model, box), model.GetEntity("n1"));
+            Ui.On<frmCreateRelation>(r => { Ui.Set(r, "tbName", "h1"); Ui.Click(r, "btnCreate"); });
+            Assert.Equal(DialogResult.OK, instance.ShowDialog());
+            Assert.Null(instance.RelationAttributes.Single().Value);
+            Assert.Equal(0, Ui.Pending);
         }
 
         [Fact]

@@ -23,6 +23,8 @@ namespace MetaLanguage.Tests
 
         static Diagram Canvas(frmEditor f) => Ui.Get<Diagram>(f, "Diagram");
 
+        static string[] Texts(frmEditor f) => Canvas(f).Nodes.Cast<DiagramItem>().Concat(Canvas(f).Links).Select(i => i.Text).ToArray();
+
         static void Mouse(frmEditor f, string what, Point at, MouseButtons button = MouseButtons.Left)
         {
             Ui.Call(View(f), "OnMouse" + what, new MouseEventArgs(button, 1, at.X, at.Y, 0));
@@ -69,7 +71,7 @@ namespace MetaLanguage.Tests
             Ui.Call(f, "DiagramView_DragDrop", View(f), new DragEventArgs(new DataObject(payload), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
         }
 
-        static void AddAttribute(Form owner, string name, string type, string defaultValue)
+        internal static void AddAttribute(Form owner, string name, string type, string defaultValue)
         {
             Ui.On<frmCreateAttribute>(a =>
             {
@@ -79,6 +81,19 @@ namespace MetaLanguage.Tests
                 Ui.Click(a, "btnCreate");
             });
             Ui.Click(owner, "btnAddAttribute");
+        }
+
+        internal static void AddConstraint(Form owner, string attribute, string sign, string value, string message)
+        {
+            Ui.On<frmCreateConstraint>(c =>
+            {
+                Ui.Pick(Ui.Get<ComboBox>(c, "cbAttribute"), attribute);
+                Ui.Pick(Ui.Get<ComboBox>(c, "cbSign"), sign);
+                Ui.Set(c, "tbValue", value);
+                Ui.Set(c, "tbErrorMessage", message);
+                Ui.Click(c, "btnCreate");
+            });
+            Ui.Click(owner, "btnConstraintAdd");
         }
 
         /// <summary>Answers the entity dialog with a name and presses its OK button.</summary>
@@ -114,15 +129,7 @@ namespace MetaLanguage.Tests
                 {
                     AddAttribute(e, "Title", "Строковый", "none");
                     AddAttribute(e, "Size", "Целый", "3");
-                    Ui.On<frmCreateConstraint>(c =>
-                    {
-                        Ui.Pick(Ui.Get<ComboBox>(c, "cbAttribute"), "Size");
-                        Ui.Pick(Ui.Get<ComboBox>(c, "cbSign"), ">");
-                        Ui.Set(c, "tbValue", "1");
-                        Ui.Set(c, "tbErrorMessage", "too small");
-                        Ui.Click(c, "btnCreate");
-                    });
-                    Ui.Click(e, "btnConstraintAdd");
+                    AddConstraint(e, "Size", ">", "1", "too small");
                 });
                 Drop(f, 0, new Point(40, 40));
                 Ui.On<frmCreateEntity>(e => Ui.Click(e, "btnCancel"));
@@ -144,6 +151,7 @@ namespace MetaLanguage.Tests
             Assert.Equal(AttributeType.integer, node.Attributes[1].Type);
             var constraint = node.Constraints.Single();
             Assert.Equal(new object[] { "Size", ">", "too small" }, new object[] { constraint.Attribute.Name, constraint.Sign, constraint.ErrorMessage });
+            Assert.Same(node.Attributes[1], constraint.Attribute);
             Assert.StartsWith("Сущность с таким именем уже существует", Ui.Messages.Single());
         }
 
@@ -269,15 +277,34 @@ namespace MetaLanguage.Tests
                     Assert.Equal(relation.Type == RelationType.Association, System.ComponentModel.TypeDescriptor.GetProperties(relation).Find("SourceRole", false) != null);
                 }
 
-                // Свойства from a link's menu opens the link, though a node was clicked before.
+                // Свойства from a link's menu opens the link, though a node was clicked before, and
+                // a rename there or in the grid reaches that link, not the selected node.
                 Click(f, At(f, "Circle"));
                 Click(f, from, MouseButtons.Right);
                 string opened = null;
-                Ui.On<frmCreateRelation>(r => { opened = Ui.Get<TextBox>(r, "tbName").Text; r.DialogResult = DialogResult.Cancel; });
+                Ui.On<frmCreateRelation>(r => { opened = Ui.Get<TextBox>(r, "tbName").Text; Ui.Set(r, "tbName", "meets"); Ui.Click(r, "btnCreate"); });
                 Ui.Click(f, "cmProperties");
-                Assert.Equal(((Relation)grid.SelectedObject).Name, opened);
+                Assert.Equal("touches", opened);
+                Assert.Equal(new[] { "Node", "Figure", "Circle", "Label", "is", "meets" }, Texts(f));
+                ((Relation)grid.SelectedObject).Name = "touches";
+                Ui.Call(f, "PropertyGrid_PropertyValueChanged", grid, null);
+                Assert.Equal(new[] { "Node", "Figure", "Circle", "Label", "is", "touches" }, Texts(f));
 
-                Click(f, At(f, "Label"));
+                // Renaming an entity there keeps its inherited attribute; a node whose entity is
+                // gone does nothing on a double click.
+                Click(f, At(f, "Circle"), MouseButtons.Right);
+                NameEntity("Ring");
+                Ui.Click(f, "cmProperties");
+                Assert.Equal("Color", meta.GetEntity("Ring").Attributes.Single().Name);
+                meta.GetEntity("Node").Name = "Knot";
+                Mouse(f, "Down", At(f, "Node"));
+                Mouse(f, "Up", At(f, "Node"));
+                Mouse(f, "Down", At(f, "Node"));
+                Mouse(f, "Up", At(f, "Node"));
+                Pause();
+
+                // A rubber band selects the node that Delete takes away.
+                Drag(f, View(f).DocToClient(new PointF(55, 5)), View(f).DocToClient(new PointF(85, 35)));
                 Ui.Call(View(f), "OnKeyDown", new KeyEventArgs(Keys.Delete));
                 Assert.Null(meta.GetEntity("Label"));
                 Assert.Equal(new[] { "is" }, meta.Relations.Select(r => r.Name));
@@ -290,12 +317,12 @@ namespace MetaLanguage.Tests
                 Ui.Click(f, "tsbShowGrid");
                 Assert.NotEqual(grid0, Canvas(f).ShowGrid);
 
-                Click(f, At(f, "Circle"));
-                var start = At(f, "Circle");
+                Click(f, At(f, "Ring"));
+                var start = At(f, "Ring");
                 Drag(f, start, new Point(start.X + 40, start.Y));
             });
-            Assert.True(meta.GetEntity("Circle").Position.X > 10);
-            Assert.Equal(60, meta.GetEntity("Circle").Position.Y, 0);
+            Assert.True(meta.GetEntity("Ring").Position.X > 10);
+            Assert.Equal(60, meta.GetEntity("Ring").Position.Y, 0);
         }
 
         [Fact]
@@ -332,6 +359,22 @@ namespace MetaLanguage.Tests
         }
 
         [Fact]
+        public void AddInstance_FromAPaletteRowPastTheBuiltInShapes_MarksTheEditorModified()
+        {
+            var main = WithModel();
+            for (int i = 0; i < 28; i++)
+                NewEntity("E" + i, Get(main, "Classes"), null);
+            Edit(main, "lvModels", "M1", f =>
+            {
+                Assert.Equal(29, Ui.Get<ListBox>(f, "lbEntity").Items.Count);
+                NameEntity("x");
+                Drop(f, 28, new Point(60, 120));
+                Assert.Equal(new[] { "n1", "x" }, Canvas(f).Nodes.Cast<ShapeNode>().Select(n => n.Text));
+                Assert.True(f.Modified);
+            });
+        }
+
+        [Fact]
         public void AddRelationInstance_OnlyWhereTheMetamodelAllowsIt_InheritedTypesIncluded()
         {
             var main = WithShapes();
@@ -349,6 +392,7 @@ namespace MetaLanguage.Tests
                 Ui.Message();
                 Drag(f, At(f, "l1"), At(f, "c1"));
                 Assert.Equal(new[] { "t1" }, Canvas(f).Links.Cast<DiagramLink>().Select(l => l.Text));
+                Assert.True(f.Modified);
             });
             var t1 = model.Relations.Single();
             Assert.Same(meta.GetRelation("touches"), t1.RelationPrototype);
