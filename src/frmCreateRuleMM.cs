@@ -160,11 +160,11 @@ namespace MetaLanguage
                 ShapeNode node;
                 // Without a metamodel every entity is drawn as RoundRect and relations get heads
                 // by RelationType; otherwise the picture names stored on the elements choose the
-                // shape, and an unknown name makes GetEntityShape return null.
+                // shape, and a blank or unknown name gives a RoundRect.
                 if (_TargetModel.MetaModel == null)
                     node = Diagram.Factory.CreateShapeNode(ent.Position, GetEntityShape("RoundRect").Template);
                 else
-                    node = Diagram.Factory.CreateShapeNode(ent.Position, GetEntityShape(ent.PictureElementName).Template);
+                    node = Diagram.Factory.CreateShapeNode(ent.Position, (GetEntityShape(ent.PictureElementName) ?? GetEntityShape("RoundRect")).Template);
 
                 // An entity with an image keeps its text at the top so the picture stays visible;
                 // otherwise the text is centred.

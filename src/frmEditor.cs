@@ -70,13 +70,13 @@ namespace MetaLanguage
 			{
 				ShapeNode node;
 				// Without a metamodel every entity is drawn as a RoundRect. With one, the entity's
-				// own picture element name chooses the shape, so that name must match a palette
-				// name, ignoring case and outer spaces.
+				// own picture element name chooses the shape, matched to a palette name ignoring
+				// case and outer spaces; a blank or unknown name gives a RoundRect.
 				if (_CurrentModel.MetaModel == null)
 					node = Diagram.Factory.CreateShapeNode(entity.Position, GetEntityShape("RoundRect").Template);
 				else
 				{
-					node = Diagram.Factory.CreateShapeNode(entity.Position, GetEntityShape(entity.PictureElementName).Template);
+					node = Diagram.Factory.CreateShapeNode(entity.Position, (GetEntityShape(entity.PictureElementName) ?? GetEntityShape("RoundRect")).Template);
 					// A picture is only drawn when the file still exists. Text is then moved to
 					// the top so it does not cover the image, and is centred otherwise.
 					if ((entity.PictureFileName != "") && (System.IO.File.Exists(entity.PictureFileName)))
@@ -456,7 +456,7 @@ namespace MetaLanguage
 					// entity is dropped.
 					if (entity.InstancesCount != 0) 
 					{
-						DrawNode shape = GetEntityShape(entity.PictureElementName);
+						DrawNode shape = GetEntityShape(entity.PictureElementName) ?? GetEntityShape("RoundRect");
 						// A new DrawNode is made so that the caption, which is the metamodel
 						// entity name, does not overwrite the shared palette entry. The drop
 						// handler later looks the metamodel entity up by this caption.

@@ -153,9 +153,12 @@ namespace MetaLanguage.Tests
             });
             Assert.Equal(0, Ui.Pending);
 
-            // A model's entity whose shape name is blank is drawn in the default shape.
+            // A model's entity or type whose shape name is blank is drawn in the default shape.
             var m1 = Get(main, "M1");
             m1.Entities[0].PictureElementName = "";
+            meta.Entities[0].PictureElementName = "";
+            using (var f = new frmEditor(m1))
+                Assert.Equal(2, Ui.Get<Diagram>(f, "Diagram").Nodes.Count);
             using (var f = new frmTransformationMM(m1, Get(main, "Tables")))
                 Assert.Equal(2, Ui.Get<Diagram>(f, "Diagram").Nodes.Count);
             using (var f = new frmTransformationMT(m1))
