@@ -1950,10 +1950,11 @@ namespace MetaLanguage
                     position = prototype;
                 
                 // An entity that an earlier path already made under this name is used again.
-                if (_NewModel.GetEntity(name) == null)
+                Entity built = _NewModel.GetEntity(name);
+                if (built == null)
                     newEntities.Add(new Entity(name, prototype.InstancesCount, list, new List<Operation>(), new List<Constraint>(), prototype.UniqueFlag, prototype.Description, _NewModel, prototype, prototype.PictureElementName, prototype.PictureFileName, position.Position, prototype.TextFont, prototype.FillColor));
                 else
-                    newEntities.Add(_NewModel.GetEntity(name));
+                    newEntities.Add(built);
             }
 
             // A rule with relations only on the left and nothing on the right links the path's
