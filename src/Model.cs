@@ -649,7 +649,7 @@ namespace MetaLanguage
         {
             frmCreateModel modelInfo = new frmCreateModel(Name,Description);
             Model model;
-            if (modelInfo.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (modelInfo.ShowDialog() == DialogResult.OK)
             {
                 model = GetModel(modelInfo.ModelName.Trim());
                 if (model == null || model == this)
@@ -663,7 +663,7 @@ namespace MetaLanguage
                 }
                 else
                 {
-                    System.Windows.Forms.MessageBox.Show("Модель с таким именем уже существует. Введите другое имя", "Ошибка при создании модели", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                    MessageBox.Show("Модель с таким именем уже существует. Введите другое имя", "Ошибка при создании модели", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                     return false;
                 }
             }
@@ -677,7 +677,7 @@ namespace MetaLanguage
         {
             string fileName = _FileName.Trim();
 
-            if (fileName != "" && System.IO.File.Exists(fileName))
+            if (fileName != "" && File.Exists(fileName))
             {
                 // BinaryFormatter writes the whole object graph reachable from this model,
                 // including the metamodel reference, the instance models and the rule lists. That
@@ -703,11 +703,11 @@ namespace MetaLanguage
         public void SaveAsModel()
         {
             IFormatter formatter = new BinaryFormatter();
-            System.Windows.Forms.SaveFileDialog saveModelDialog = new System.Windows.Forms.SaveFileDialog();
+            SaveFileDialog saveModelDialog = new SaveFileDialog();
             saveModelDialog.Filter = "Файлы моделей (*.mlg)|*.mlg";
             // The dialog starts in the process's current directory.
-            saveModelDialog.InitialDirectory = System.Environment.CurrentDirectory;
-            if (saveModelDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            saveModelDialog.InitialDirectory = Environment.CurrentDirectory;
+            if (saveModelDialog.ShowDialog() == DialogResult.OK)
             {
                 _FileName = saveModelDialog.FileName;//установить имя файла, указанное в диалоговом окне
                 Stream stream = new FileStream(_FileName, FileMode.Create, FileAccess.Write, FileShare.None);
@@ -813,7 +813,6 @@ namespace MetaLanguage
                                     // missing value goes to the catch block rather than the "not
                                     // set" message.
                                     value1 = entity.GetAttributeValue(constraint.Attribute.Name).ToString();
-                                    value2 = constraint.Value.ToString();
                                     if (valueConstraint[0] == '!' && valueConstraint.Contains('.'))
                                     {
                                         parts = valueConstraint.Remove(0, 1).Split('.');
@@ -890,7 +889,7 @@ namespace MetaLanguage
                         }
                         catch
                         {
-                            System.Windows.Forms.MessageBox.Show("Введно некорректное значение в ограничении", "Ошибка при проверке ограничений", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                            MessageBox.Show("Введно некорректное значение в ограничении", "Ошибка при проверке ограничений", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                         }
                     }
                 }
@@ -1070,7 +1069,7 @@ namespace MetaLanguage
                         }
                         catch
                         {
-                            System.Windows.Forms.MessageBox.Show("Введно некорректное значение в ограничении", "Ошибка при проверке ограничений", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                            MessageBox.Show("Введно некорректное значение в ограничении", "Ошибка при проверке ограничений", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                         }
                     }
 
@@ -1083,28 +1082,28 @@ namespace MetaLanguage
                         relationsTargetList[_MetaModel.Relations.IndexOf(relation.RelationPrototype)].Add(relation.TargetEntity);
                 }
 
-                Relation relation2;
+                Relation relationPrototype;
                 for (int i = 0; i < _MetaModel.Relations.Count; i++)
                 {
-                    relation2 = _MetaModel.Relations[i];
-                    if (relation2.Type == RelationType.Inheritance)
+                    relationPrototype = _MetaModel.Relations[i];
+                    if (relationPrototype.Type == RelationType.Inheritance)
                         continue;
                     // -1 in a bound means no bound. The minimum is only checked when the maximum
                     // passed, so at most one source message and one target message are added per
                     // prototype.
-                    if (relation2.SourceMultiplicityMax != -1 && relationsSourceList[i].Count > relation2.SourceMultiplicityMax)
-                        errorMessage.Add("Нарушение кратности отношения " + relation2.Name + ". Кратность данного типа отношения для сущностей типа " + relation2.SourceEntity.Name + " не может быть больше " + relation2.SourceMultiplicityMax.ToString() + ".");
-                    else if (relation2.SourceMultiplicityMin != -1 && relationsSourceList[i].Count < relation2.SourceMultiplicityMin)
-                        errorMessage.Add("Нарушение кратности отношения " + relation2.Name + ". Кратность данного типа отношения для сущностей типа " + relation2.SourceEntity.Name + " не может быть меньше " + relation2.SourceMultiplicityMin.ToString() + ".");
+                    if (relationPrototype.SourceMultiplicityMax != -1 && relationsSourceList[i].Count > relationPrototype.SourceMultiplicityMax)
+                        errorMessage.Add("Нарушение кратности отношения " + relationPrototype.Name + ". Кратность данного типа отношения для сущностей типа " + relationPrototype.SourceEntity.Name + " не может быть больше " + relationPrototype.SourceMultiplicityMax.ToString() + ".");
+                    else if (relationPrototype.SourceMultiplicityMin != -1 && relationsSourceList[i].Count < relationPrototype.SourceMultiplicityMin)
+                        errorMessage.Add("Нарушение кратности отношения " + relationPrototype.Name + ". Кратность данного типа отношения для сущностей типа " + relationPrototype.SourceEntity.Name + " не может быть меньше " + relationPrototype.SourceMultiplicityMin.ToString() + ".");
 
-                    if (relation2.TargetMultiplicityMax != -1 && relationsTargetList[i].Count > relation2.TargetMultiplicityMax)
-                        errorMessage.Add("Нарушение кратности отношения " + relation2.Name + ". Кратность данного типа отношения для сущностей типа " + relation2.TargetEntity.Name + " не может быть больше " + relation2.TargetMultiplicityMax.ToString() + ".");
-                    else if (relation2.TargetMultiplicityMin != -1 && relationsTargetList[i].Count < relation2.TargetMultiplicityMin)
-                        errorMessage.Add("Нарушение кратности отношения " + relation2.Name + ". Кратность данного типа отношения для сущностей типа " + relation2.TargetEntity.Name + " не может быть меньше " + relation2.TargetMultiplicityMin.ToString() + ".");
+                    if (relationPrototype.TargetMultiplicityMax != -1 && relationsTargetList[i].Count > relationPrototype.TargetMultiplicityMax)
+                        errorMessage.Add("Нарушение кратности отношения " + relationPrototype.Name + ". Кратность данного типа отношения для сущностей типа " + relationPrototype.TargetEntity.Name + " не может быть больше " + relationPrototype.TargetMultiplicityMax.ToString() + ".");
+                    else if (relationPrototype.TargetMultiplicityMin != -1 && relationsTargetList[i].Count < relationPrototype.TargetMultiplicityMin)
+                        errorMessage.Add("Нарушение кратности отношения " + relationPrototype.Name + ". Кратность данного типа отношения для сущностей типа " + relationPrototype.TargetEntity.Name + " не может быть меньше " + relationPrototype.TargetMultiplicityMin.ToString() + ".");
                 }
             }
             else
-                System.Windows.Forms.MessageBox.Show("Ограничения могут быть проверены только для модели, но не для метамодели", "Ошибка при проверке ограничений", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                MessageBox.Show("Ограничения могут быть проверены только для модели, но не для метамодели", "Ошибка при проверке ограничений", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
 
             return errorMessage;
         }
@@ -1218,9 +1217,9 @@ namespace MetaLanguage
         /// </summary>
         private bool ContainsInRule(Rule pRule, Relation pRelation)
         {
-            foreach (Relation rule in pRule.LeftsideRelations)
+            foreach (Relation relation in pRule.LeftsideRelations)
             {
-                if (rule == pRelation)
+                if (relation == pRelation)
                     return true;
             }
             return false;
@@ -1357,12 +1356,12 @@ namespace MetaLanguage
             }
             object value1 = null;
             object value2 = null;
-            List<bool> array = new List<bool>();
+            List<bool> conditionResults = new List<bool>();
             int startIndex = 0;
             int endIndex = 0;
-            string value = "";
-            string[] attr;
-            string rel = "";
+            string placeholder = "";
+            string[] parts;
+            string resolved = "";
 
             // A condition compares a left attribute of a matched entity or relation with either
             // another matched attribute or a literal Value. The left attribute's type decides how
@@ -1400,35 +1399,35 @@ namespace MetaLanguage
                 // Width is 10.
                 if (condition.LeftsideAttribute.Type == AttributeType.str)
                 {
-                    rel = value1.ToString();
-                    while (rel.Contains("<<"))
+                    resolved = value1.ToString();
+                    while (resolved.Contains("<<"))
                     {
-                        startIndex = rel.IndexOf("<<");
+                        startIndex = resolved.IndexOf("<<");
                         // The first ">>" is paired with the first "<<", so placeholders cannot
                         // nest.
-                        endIndex = rel.IndexOf(">>");
-                        value = rel.Substring(startIndex + 2, endIndex - startIndex - 2);
-                        attr = value.Split('.');
-                        if (attr[0] == "E")
-                            rel = rel.Replace("<<" + value + ">>", GetEntity(attr[1]).GetAttribute(attr[2]).Value.ToString());
+                        endIndex = resolved.IndexOf(">>");
+                        placeholder = resolved.Substring(startIndex + 2, endIndex - startIndex - 2);
+                        parts = placeholder.Split('.');
+                        if (parts[0] == "E")
+                            resolved = resolved.Replace("<<" + placeholder + ">>", GetEntity(parts[1]).GetAttribute(parts[2]).Value.ToString());
                         else
-                            rel = rel.Replace("<<" + value + ">>", GetRelation(attr[1]).GetAttribute(attr[2]).Value.ToString());
+                            resolved = resolved.Replace("<<" + placeholder + ">>", GetRelation(parts[1]).GetAttribute(parts[2]).Value.ToString());
                     }
-                    value1 = rel;
+                    value1 = resolved;
 
-                    rel = value2.ToString();
-                    while (rel.Contains("<<"))
+                    resolved = value2.ToString();
+                    while (resolved.Contains("<<"))
                     {
-                        startIndex = rel.IndexOf("<<");
-                        endIndex = rel.IndexOf(">>");
-                        value = rel.Substring(startIndex + 2, endIndex - startIndex - 2);
-                        attr = value.Split('.');
-                        if (attr[0] == "E")
-                            rel = rel.Replace("<<" + value + ">>", GetEntity(attr[1]).GetAttribute(attr[2]).Value.ToString());
+                        startIndex = resolved.IndexOf("<<");
+                        endIndex = resolved.IndexOf(">>");
+                        placeholder = resolved.Substring(startIndex + 2, endIndex - startIndex - 2);
+                        parts = placeholder.Split('.');
+                        if (parts[0] == "E")
+                            resolved = resolved.Replace("<<" + placeholder + ">>", GetEntity(parts[1]).GetAttribute(parts[2]).Value.ToString());
                         else
-                            rel = rel.Replace("<<" + value + ">>", GetRelation(attr[1]).GetAttribute(attr[2]).Value.ToString());
+                            resolved = resolved.Replace("<<" + placeholder + ">>", GetRelation(parts[1]).GetAttribute(parts[2]).Value.ToString());
                     }
-                    value2 = rel;
+                    value2 = resolved;
                 }
                 switch (condition.Sign)
                 {
@@ -1436,16 +1435,16 @@ namespace MetaLanguage
                         switch (condition.LeftsideAttribute.Type)
                         {
                             case AttributeType.integer:
-                                array.Add(Convert.ToInt32(value1) == Convert.ToInt32(value2));
+                                conditionResults.Add(Convert.ToInt32(value1) == Convert.ToInt32(value2));
                                 break;
                             case AttributeType.real:
-                                array.Add(Convert.ToDouble(value1) == Convert.ToDouble(value2));
+                                conditionResults.Add(Convert.ToDouble(value1) == Convert.ToDouble(value2));
                                 break;
                             case AttributeType.logic:
-                                array.Add(Convert.ToBoolean(value1) == Convert.ToBoolean(value2));
+                                conditionResults.Add(Convert.ToBoolean(value1) == Convert.ToBoolean(value2));
                                 break;
                             case AttributeType.str:
-                                array.Add(value1.ToString() == value2.ToString());
+                                conditionResults.Add(value1.ToString() == value2.ToString());
                                 break;
                         }
                         break;
@@ -1453,57 +1452,57 @@ namespace MetaLanguage
                         switch (condition.LeftsideAttribute.Type)
                         {
                             case AttributeType.integer:
-                                array.Add(Convert.ToInt32(value1) != Convert.ToInt32(value2));
+                                conditionResults.Add(Convert.ToInt32(value1) != Convert.ToInt32(value2));
                                 break;
                             case AttributeType.real:
-                                array.Add(Convert.ToDouble(value1) != Convert.ToDouble(value2));
+                                conditionResults.Add(Convert.ToDouble(value1) != Convert.ToDouble(value2));
                                 break;
                             case AttributeType.logic:
-                                array.Add(Convert.ToBoolean(value1) != Convert.ToBoolean(value2));
+                                conditionResults.Add(Convert.ToBoolean(value1) != Convert.ToBoolean(value2));
                                 break;
                             case AttributeType.str:
-                                array.Add(value1.ToString() != value2.ToString());
+                                conditionResults.Add(value1.ToString() != value2.ToString());
                                 break;
                         }
                         break;
                     case ">":
                         if (condition.LeftsideAttribute.Type == AttributeType.integer)
                         {
-                            array.Add(Convert.ToInt32(value1) > Convert.ToInt32(value2));
+                            conditionResults.Add(Convert.ToInt32(value1) > Convert.ToInt32(value2));
                         }
                         else
                         {
-                            array.Add(Convert.ToDouble(value1) > Convert.ToDouble(value2));
+                            conditionResults.Add(Convert.ToDouble(value1) > Convert.ToDouble(value2));
                         }
                         break;
                     case "<":
                         if (condition.LeftsideAttribute.Type == AttributeType.integer)
                         {
-                            array.Add(Convert.ToInt32(value1) < Convert.ToInt32(value2));
+                            conditionResults.Add(Convert.ToInt32(value1) < Convert.ToInt32(value2));
                         }
                         else
                         {
-                            array.Add(Convert.ToDouble(value1) < Convert.ToDouble(value2));
+                            conditionResults.Add(Convert.ToDouble(value1) < Convert.ToDouble(value2));
                         }
                         break;
                     case ">=":
                         if (condition.LeftsideAttribute.Type == AttributeType.integer)
                         {
-                            array.Add(Convert.ToInt32(value1) >= Convert.ToInt32(value2));
+                            conditionResults.Add(Convert.ToInt32(value1) >= Convert.ToInt32(value2));
                         }
                         else
                         {
-                            array.Add(Convert.ToDouble(value1) >= Convert.ToDouble(value2));
+                            conditionResults.Add(Convert.ToDouble(value1) >= Convert.ToDouble(value2));
                         }
                         break;
                     case "<=":
                         if (condition.LeftsideAttribute.Type == AttributeType.integer)
                         {
-                            array.Add(Convert.ToInt32(value1) <= Convert.ToInt32(value2));
+                            conditionResults.Add(Convert.ToInt32(value1) <= Convert.ToInt32(value2));
                         }
                         else
                         {
-                            array.Add(Convert.ToDouble(value1) <= Convert.ToDouble(value2));
+                            conditionResults.Add(Convert.ToDouble(value1) <= Convert.ToDouble(value2));
                         }
                         break;
                 }
@@ -1514,13 +1513,13 @@ namespace MetaLanguage
             // always fires.
             if (pRule.Conditions.Count > 0)
             {
-                ok = array[0];
+                ok = conditionResults[0];
                 for (int i = 1; i < pRule.Conditions.Count; i++)
                 {
                     if (pRule.Conditions[i - 1].Logic == "OR")
-                        ok = ok || array[i];
+                        ok = ok || conditionResults[i];
                     else
-                        ok = ok && array[i];
+                        ok = ok && conditionResults[i];
                 }
             }
             else ok = true;
@@ -1536,29 +1535,29 @@ namespace MetaLanguage
                 {
                     startIndex = text.IndexOf("<<");
                     endIndex = text.IndexOf(">>");
-                    value = text.Substring(startIndex + 2, endIndex - startIndex - 2);
-                    attr = value.Split('.');
+                    placeholder = text.Substring(startIndex + 2, endIndex - startIndex - 2);
+                    parts = placeholder.Split('.');
                     try
                     {
-                        if (attr[0] == "E")
+                        if (parts[0] == "E")
                         {
-                            rel = GetEntityFromPrototype(entities, _MetaModel.GetEntity(attr[1])).GetAttribute(attr[2]).Value.ToString();
+                            resolved = GetEntityFromPrototype(entities, _MetaModel.GetEntity(parts[1])).GetAttribute(parts[2]).Value.ToString();
                         }
                         else{
-                            rel = GetRelationFromPrototype(Path, _MetaModel.GetRelation(attr[1])).GetAttribute(attr[2]).Value.ToString();
+                            resolved = GetRelationFromPrototype(Path, _MetaModel.GetRelation(parts[1])).GetAttribute(parts[2]).Value.ToString();
                         }
-                        while (rel.Contains("<<"))
+                        while (resolved.Contains("<<"))
                         {
-                            // The nested placeholder has its own variable, so value still names
-                            // the outer placeholder that the text replaces below.
-                            startIndex = rel.IndexOf("<<");
-                            endIndex = rel.IndexOf(">>");
-                            string nested = rel.Substring(startIndex + 2, endIndex - startIndex - 2);
-                            attr = nested.Split('.');
-                            if (attr[0] == "E")
-                                rel = rel.Replace("<<" + nested + ">>", GetEntity(attr[1]).GetAttribute(attr[2]).Value.ToString());
+                            // The nested placeholder has its own variable, so placeholder still names
+                            // the outer one that the text replaces below.
+                            startIndex = resolved.IndexOf("<<");
+                            endIndex = resolved.IndexOf(">>");
+                            string nested = resolved.Substring(startIndex + 2, endIndex - startIndex - 2);
+                            parts = nested.Split('.');
+                            if (parts[0] == "E")
+                                resolved = resolved.Replace("<<" + nested + ">>", GetEntity(parts[1]).GetAttribute(parts[2]).Value.ToString());
                             else
-                                rel = rel.Replace("<<" + nested + ">>", GetRelation(attr[1]).GetAttribute(attr[2]).Value.ToString());
+                                resolved = resolved.Replace("<<" + nested + ">>", GetRelation(parts[1]).GetAttribute(parts[2]).Value.ToString());
                         }
                     }
                     catch
@@ -1570,7 +1569,7 @@ namespace MetaLanguage
                     }
                     // Replace swaps every occurrence of the same placeholder at once, so a
                     // repeated placeholder costs one lookup.
-                    text = text.Replace("<<" + value + ">>", rel);
+                    text = text.Replace("<<" + placeholder + ">>", resolved);
                 }
             }
             return text;
@@ -1584,12 +1583,12 @@ namespace MetaLanguage
         {
             string text = "";
             object value1, value2;
-            List<bool> array = new List<bool>();
+            List<bool> conditionResults = new List<bool>();
             int startIndex = 0;
             int endIndex = 0;
-            string value = "";
-            string[] attr;
-            string rel = "";
+            string placeholder = "";
+            string[] parts;
+            string resolved = "";
             foreach (Condition condition in pRule.Conditions)
             {
                 value1 = pEntity.GetAttribute(condition.LeftsideAttribute.Name).Value;
@@ -1600,33 +1599,33 @@ namespace MetaLanguage
 
                 if (condition.LeftsideAttribute.Type == AttributeType.str)
                 {
-                    rel = value1.ToString();
-                    while (rel.Contains("<<"))
+                    resolved = value1.ToString();
+                    while (resolved.Contains("<<"))
                     {
-                        startIndex = rel.IndexOf("<<");
-                        endIndex = rel.IndexOf(">>");
-                        value = rel.Substring(startIndex + 2, endIndex - startIndex - 2);
-                        attr = value.Split('.');
-                        if (attr[0] == "E")
-                            rel = rel.Replace("<<" + value + ">>", GetEntity(attr[1]).GetAttribute(attr[2]).Value.ToString());
+                        startIndex = resolved.IndexOf("<<");
+                        endIndex = resolved.IndexOf(">>");
+                        placeholder = resolved.Substring(startIndex + 2, endIndex - startIndex - 2);
+                        parts = placeholder.Split('.');
+                        if (parts[0] == "E")
+                            resolved = resolved.Replace("<<" + placeholder + ">>", GetEntity(parts[1]).GetAttribute(parts[2]).Value.ToString());
                         else
-                            rel = rel.Replace("<<" + value + ">>", GetRelation(attr[1]).GetAttribute(attr[2]).Value.ToString());
+                            resolved = resolved.Replace("<<" + placeholder + ">>", GetRelation(parts[1]).GetAttribute(parts[2]).Value.ToString());
                     }
-                    value1 = rel;
+                    value1 = resolved;
 
-                    rel = value2.ToString();
-                    while (rel.Contains("<<"))
+                    resolved = value2.ToString();
+                    while (resolved.Contains("<<"))
                     {
-                        startIndex = rel.IndexOf("<<");
-                        endIndex = rel.IndexOf(">>");
-                        value = rel.Substring(startIndex + 2, endIndex - startIndex - 2);
-                        attr = value.Split('.');
-                        if (attr[0] == "E")
-                            rel = rel.Replace("<<" + value + ">>", GetEntity(attr[1]).GetAttribute(attr[2]).Value.ToString());
+                        startIndex = resolved.IndexOf("<<");
+                        endIndex = resolved.IndexOf(">>");
+                        placeholder = resolved.Substring(startIndex + 2, endIndex - startIndex - 2);
+                        parts = placeholder.Split('.');
+                        if (parts[0] == "E")
+                            resolved = resolved.Replace("<<" + placeholder + ">>", GetEntity(parts[1]).GetAttribute(parts[2]).Value.ToString());
                         else
-                            rel = rel.Replace("<<" + value + ">>", GetRelation(attr[1]).GetAttribute(attr[2]).Value.ToString());
+                            resolved = resolved.Replace("<<" + placeholder + ">>", GetRelation(parts[1]).GetAttribute(parts[2]).Value.ToString());
                     }
-                    value2 = rel;
+                    value2 = resolved;
                 }
                 switch (condition.Sign)
                 {
@@ -1634,16 +1633,16 @@ namespace MetaLanguage
                         switch (condition.LeftsideAttribute.Type)
                         {
                             case AttributeType.integer:
-                                array.Add(Convert.ToInt32(value1) == Convert.ToInt32(value2));
+                                conditionResults.Add(Convert.ToInt32(value1) == Convert.ToInt32(value2));
                                 break;
                             case AttributeType.real:
-                                array.Add(Convert.ToDouble(value1) == Convert.ToDouble(value2));
+                                conditionResults.Add(Convert.ToDouble(value1) == Convert.ToDouble(value2));
                                 break;
                             case AttributeType.logic:
-                                array.Add(Convert.ToBoolean(value1) == Convert.ToBoolean(value2));
+                                conditionResults.Add(Convert.ToBoolean(value1) == Convert.ToBoolean(value2));
                                 break;
                             case AttributeType.str:
-                                array.Add(value1.ToString() == value2.ToString());
+                                conditionResults.Add(value1.ToString() == value2.ToString());
                                 break;
                         }
                         break;
@@ -1651,57 +1650,57 @@ namespace MetaLanguage
                         switch (condition.LeftsideAttribute.Type)
                         {
                             case AttributeType.integer:
-                                array.Add(Convert.ToInt32(value1) != Convert.ToInt32(value2));
+                                conditionResults.Add(Convert.ToInt32(value1) != Convert.ToInt32(value2));
                                 break;
                             case AttributeType.real:
-                                array.Add(Convert.ToDouble(value1) != Convert.ToDouble(value2));
+                                conditionResults.Add(Convert.ToDouble(value1) != Convert.ToDouble(value2));
                                 break;
                             case AttributeType.logic:
-                                array.Add(Convert.ToBoolean(value1) != Convert.ToBoolean(value2));
+                                conditionResults.Add(Convert.ToBoolean(value1) != Convert.ToBoolean(value2));
                                 break;
                             case AttributeType.str:
-                                array.Add(value1.ToString() != value2.ToString());
+                                conditionResults.Add(value1.ToString() != value2.ToString());
                                 break;
                         }
                         break;
                     case ">":
                         if (condition.LeftsideAttribute.Type == AttributeType.integer)
                         {
-                            array.Add(Convert.ToInt32(value1) > Convert.ToInt32(value2));
+                            conditionResults.Add(Convert.ToInt32(value1) > Convert.ToInt32(value2));
                         }
                         else
                         {
-                            array.Add(Convert.ToDouble(value1) > Convert.ToDouble(value2));
+                            conditionResults.Add(Convert.ToDouble(value1) > Convert.ToDouble(value2));
                         }
                         break;
                     case "<":
                         if (condition.LeftsideAttribute.Type == AttributeType.integer)
                         {
-                            array.Add(Convert.ToInt32(value1) < Convert.ToInt32(value2));
+                            conditionResults.Add(Convert.ToInt32(value1) < Convert.ToInt32(value2));
                         }
                         else
                         {
-                            array.Add(Convert.ToDouble(value1) < Convert.ToDouble(value2));
+                            conditionResults.Add(Convert.ToDouble(value1) < Convert.ToDouble(value2));
                         }
                         break;
                     case ">=":
                         if (condition.LeftsideAttribute.Type == AttributeType.integer)
                         {
-                            array.Add(Convert.ToInt32(value1) >= Convert.ToInt32(value2));
+                            conditionResults.Add(Convert.ToInt32(value1) >= Convert.ToInt32(value2));
                         }
                         else
                         {
-                            array.Add(Convert.ToDouble(value1) >= Convert.ToDouble(value2));
+                            conditionResults.Add(Convert.ToDouble(value1) >= Convert.ToDouble(value2));
                         }
                         break;
                     case "<=":
                         if (condition.LeftsideAttribute.Type == AttributeType.integer)
                         {
-                            array.Add(Convert.ToInt32(value1) <= Convert.ToInt32(value2));
+                            conditionResults.Add(Convert.ToInt32(value1) <= Convert.ToInt32(value2));
                         }
                         else
                         {
-                            array.Add(Convert.ToDouble(value1) <= Convert.ToDouble(value2));
+                            conditionResults.Add(Convert.ToDouble(value1) <= Convert.ToDouble(value2));
                         }
                         break;
                 }
@@ -1709,13 +1708,13 @@ namespace MetaLanguage
             bool ok;
             if (pRule.Conditions.Count > 0)
             {
-                ok = array[0];
+                ok = conditionResults[0];
                 for (int i = 1; i < pRule.Conditions.Count; i++)
                 {
                     if (pRule.Conditions[i - 1].Logic == "OR")
-                        ok = ok || array[i];
+                        ok = ok || conditionResults[i];
                     else
-                        ok = ok && array[i];
+                        ok = ok && conditionResults[i];
                 }
             }
             else ok = true;
@@ -1727,28 +1726,28 @@ namespace MetaLanguage
                 {
                     startIndex = text.IndexOf("<<");
                     endIndex = text.IndexOf(">>");
-                    value = text.Substring(startIndex + 2, endIndex - startIndex - 2);
-                    attr = value.Split('.');
+                    placeholder = text.Substring(startIndex + 2, endIndex - startIndex - 2);
+                    parts = placeholder.Split('.');
                     // Only "E" placeholders are filled here, taking the attribute from pEntity
                     // whatever entity name sits in the middle part. Example: <<E.Any.Title>>
                     // becomes pEntity's Title.
-                    if (attr[0] == "E")
+                    if (parts[0] == "E")
                     {
                         try
                         {
-                            rel = pEntity.GetAttribute(attr[2]).Value.ToString();
-                            while (rel.Contains("<<"))
+                            resolved = pEntity.GetAttribute(parts[2]).Value.ToString();
+                            while (resolved.Contains("<<"))
                             {
-                                // The nested placeholder has its own variable, so value still names
-                                // the outer placeholder that the text replaces below.
-                                startIndex = rel.IndexOf("<<");
-                                endIndex = rel.IndexOf(">>");
-                                string nested = rel.Substring(startIndex + 2, endIndex - startIndex - 2);
-                                attr = nested.Split('.');
-                                if (attr[0] == "E")
-                                    rel = rel.Replace("<<" + nested + ">>", GetEntity(attr[1]).GetAttribute(attr[2]).Value.ToString());
+                                // The nested placeholder has its own variable, so placeholder still names
+                                // the outer one that the text replaces below.
+                                startIndex = resolved.IndexOf("<<");
+                                endIndex = resolved.IndexOf(">>");
+                                string nested = resolved.Substring(startIndex + 2, endIndex - startIndex - 2);
+                                parts = nested.Split('.');
+                                if (parts[0] == "E")
+                                    resolved = resolved.Replace("<<" + nested + ">>", GetEntity(parts[1]).GetAttribute(parts[2]).Value.ToString());
                                 else
-                                    rel = rel.Replace("<<" + nested + ">>", GetRelation(attr[1]).GetAttribute(attr[2]).Value.ToString());
+                                    resolved = resolved.Replace("<<" + nested + ">>", GetRelation(parts[1]).GetAttribute(parts[2]).Value.ToString());
                             }
                         }
                         catch
@@ -1756,7 +1755,7 @@ namespace MetaLanguage
                             MessageBox.Show("Ошибка в правиле трансформации " + pRule.Name, "Ошибка при выполнении трансформации", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             break;
                         }
-                        text = text.Replace("<<" + value + ">>", rel);
+                        text = text.Replace("<<" + placeholder + ">>", resolved);
                     }
                     else
                     {
@@ -1800,16 +1799,16 @@ namespace MetaLanguage
         /// <summary>
         /// Трансформация метамодели
         /// </summary>
-        public Model TransformationMM(Model _TargetMetaModel)
+        public Model TransformationMM(Model pTargetMetaModel)
         {
-            // Builds a model of _TargetMetaModel from this model using the metamodel's RulesMM. It
+            // Builds a model of pTargetMetaModel from this model using the metamodel's RulesMM. It
             // returns null when there are no rules or when the user cancels naming the new model.
             // The constructor shows the naming dialog, so the new model is registered with the
             // target metamodel only when it is named.
             if (_MetaModel.RulesMM.Count == 0)
                 return null;
 
-            _NewModel = new Model(_TargetMetaModel);
+            _NewModel = new Model(pTargetMetaModel);
             if (_NewModel.Name == "") return null;
             // Marked unsaved so the new model is offered for saving.
             _NewModel.Modified = true;
@@ -1904,9 +1903,9 @@ namespace MetaLanguage
         }
         private bool ContainsInRuleMM(RuleMM pRule, Relation pRelation)
         {
-            foreach (Relation rule in pRule.LeftsideRelations)
+            foreach (Relation relation in pRule.LeftsideRelations)
             {
-                if (rule == pRelation)
+                if (relation == pRelation)
                     return true;
             }
             return false;
@@ -1945,14 +1944,14 @@ namespace MetaLanguage
                 
                 // A source entity with the same name supplies the diagram position, so mapped
                 // elements keep their place. Otherwise the prototype's position is used.
-                Entity position = GetEntity(name);
-                if (position == null)
-                    position = prototype;
+                Entity positionSource = GetEntity(name);
+                if (positionSource == null)
+                    positionSource = prototype;
                 
                 // An entity that an earlier path already made under this name is used again.
                 Entity built = _NewModel.GetEntity(name);
                 if (built == null)
-                    newEntities.Add(new Entity(name, prototype.InstancesCount, list, new List<Operation>(), new List<Constraint>(), prototype.UniqueFlag, prototype.Description, _NewModel, prototype, prototype.PictureElementName, prototype.PictureFileName, position.Position, prototype.TextFont, prototype.FillColor));
+                    newEntities.Add(new Entity(name, prototype.InstancesCount, list, new List<Operation>(), new List<Constraint>(), prototype.UniqueFlag, prototype.Description, _NewModel, prototype, prototype.PictureElementName, prototype.PictureFileName, positionSource.Position, prototype.TextFont, prototype.FillColor));
                 else
                     newEntities.Add(built);
             }
@@ -2080,11 +2079,11 @@ namespace MetaLanguage
                     list.Add(new Attribute(attribute.Name, attribute.Type, attribute.Mandatory, attribute.DefaultValue, attribute.Description));
                 }
                 name = GetEntityName(prototype, pRule, pEntity);
-                Entity position = GetEntity(name);
-                if (position == null)
-                    position = prototype;
+                Entity positionSource = GetEntity(name);
+                if (positionSource == null)
+                    positionSource = prototype;
                 
-                entities.Add(new Entity(name, prototype.InstancesCount, list, new List<Operation>(), new List<Constraint>(), prototype.UniqueFlag, prototype.Description, _NewModel, prototype, prototype.PictureElementName, prototype.PictureFileName, position.Position, prototype.TextFont, prototype.FillColor));
+                entities.Add(new Entity(name, prototype.InstancesCount, list, new List<Operation>(), new List<Constraint>(), prototype.UniqueFlag, prototype.Description, _NewModel, prototype, prototype.PictureElementName, prototype.PictureFileName, positionSource.Position, prototype.TextFont, prototype.FillColor));
             }
             foreach (Relation prototype in pRule.RightsideRelations)
             {
@@ -2095,9 +2094,9 @@ namespace MetaLanguage
                 }
                 Entity source = null;
                 Entity target = null;
-                // Both operands test RightsideEntities, so this branch runs only when the rule
-                // creates no entities. The ends then come from the source entity's own neighbours.
-                if (pRule.RightsideEntities.Count == 0 && pRule.RightsideEntities.Count == 0)
+                // This branch runs only when the rule creates no entities. The ends then come from the
+                // source entity's own neighbours.
+                if (pRule.RightsideEntities.Count == 0)
                 {
                     if (pEntity.IncomingRelations.Count > 0)
                         source = pEntity.IncomingRelations[0].SourceEntity;
@@ -2206,8 +2205,7 @@ namespace MetaLanguage
         /// </summary>
         private void SaveToXMI()
         {
-            string text = "";
-            text = "<?xml version = \"1.0\" encoding = \"UTF-8\" ?>\n<!DOCTYPE XMI SYSTEM \"uml.dtd\">\n<XMI xmi.version =\"1.0\">\n<XMI.header><XMI.metamodel xmi.name=\"UML\" xmi.version=\"1.1\"/></XMI.header>\n<XMI.content>\n<Model_Management.Model xmi.id = \"0\">\n<Foundation.Core.ModelElement.name>" + _Name + "</Foundation.Core.ModelElement.name>\n<Foundation.Core.ModelElement.visibility xmi.value = \"public\"/>\n<Foundation.Core.GeneralizableElement.isRoot xmi.value = \"false\"/>\n<Foundation.Core.GeneralizableElement.isLeaf xmi.value = \"false\"/>\n<Foundation.Core.GeneralizableElement.isAbstract xmi.value = \"false\"/>\n";
+            string text = "<?xml version = \"1.0\" encoding = \"UTF-8\" ?>\n<!DOCTYPE XMI SYSTEM \"uml.dtd\">\n<XMI xmi.version =\"1.0\">\n<XMI.header><XMI.metamodel xmi.name=\"UML\" xmi.version=\"1.1\"/></XMI.header>\n<XMI.content>\n<Model_Management.Model xmi.id = \"0\">\n<Foundation.Core.ModelElement.name>" + _Name + "</Foundation.Core.ModelElement.name>\n<Foundation.Core.ModelElement.visibility xmi.value = \"public\"/>\n<Foundation.Core.GeneralizableElement.isRoot xmi.value = \"false\"/>\n<Foundation.Core.GeneralizableElement.isLeaf xmi.value = \"false\"/>\n<Foundation.Core.GeneralizableElement.isAbstract xmi.value = \"false\"/>\n";
            
             foreach (Entity entity in Entities)
             {
