@@ -301,7 +301,7 @@ namespace MetaLanguage
             // duplicates; a duplicate is rejected with a message and not added.
             foreach (Attribute attr in _Attributes)
             {
-                if (attr.Name.ToUpper().ToUpper().Trim() == pAttribute.Name.ToUpper().Trim())
+                if (attr.Name.ToUpper().Trim() == pAttribute.Name.ToUpper().Trim())
                 {
                     MessageBox.Show("Атрибут с таким именем уже существует. Введите другое имя атрибута", 
                         "Ошибка при создании атрибута", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -383,7 +383,7 @@ namespace MetaLanguage
 
             _Attributes.Remove(attr);
 
-            if (attr.Inheritable == true)
+            if (attr.Inheritable)
             {
                 // Child types hold the same object. The recursive call removes it from each child,
                 // from that child's instances, which hold copies, and from the child's own children.

@@ -12,7 +12,7 @@ namespace MetaLanguage
         /// The caller's list itself is kept, and Save writes converted values into its items. The
         /// caller sees them whether or not it reads the Attributes property.
         /// </summary>
-        private List<MetaLanguage.Attribute> _Attributes;
+        private List<Attribute> _Attributes;
 
         /// <summary>
         /// Both lists run parallel to _Attributes. Entry i belongs to attribute i, and Save relies
@@ -22,7 +22,7 @@ namespace MetaLanguage
         List<TextBox> TextBoxes=new List<TextBox>();
 
 
-        public frmAttributeValueSet(List<MetaLanguage.Attribute> pAttributes)
+        public frmAttributeValueSet(List<Attribute> pAttributes)
         {
             //Создаем форму
             InitializeComponent();
@@ -31,23 +31,23 @@ namespace MetaLanguage
 
             // This is the row index, and each row is 35 pixels tall. For example, three attributes
             // put the buttons at y=110 and make the form 175 high.
-            int Next = 0;
+            int row = 0;
 
             //Заполняем ее по настроенному заранее описанию атрибутов
             foreach (Attribute a in _Attributes)
             {
 
-                Label Label = new Label();
-                Label.AutoSize = true;
-                Label.Location = new System.Drawing.Point(13, 13 + Next * 35);
+                Label label = new Label();
+                label.AutoSize = true;
+                label.Location = new Point(13, 13 + row * 35);
                 // The asterisk marks a mandatory attribute for the user.
-                Label.Text = a.Mandatory ? a.Name + "*" : a.Name;
+                label.Text = a.Mandatory ? a.Name + "*" : a.Name;
                
-                Controls.Add(Label);
-                Labels.Add(Label);
+                Controls.Add(label);
+                Labels.Add(label);
 
                 TextBox textBox=new TextBox();
-                textBox.Location = new Point(110, 10 + Next * 35);
+                textBox.Location = new Point(110, 10 + row * 35);
                 textBox.Size = new Size(177, 20);
                 // A stored value takes priority. The default is shown only for a mandatory
                 // attribute that has no value.
@@ -61,15 +61,15 @@ namespace MetaLanguage
                 Controls.Add(textBox);
                 TextBoxes.Add(textBox);
 
-                Next++;
+                row++;
             }
 
 
             // The buttons move to just below the last row, replacing their designer positions.
-            btnSave.Location = new Point(btnSave.Location.X, Next * 35+5);
-            btnCancel.Location = new Point(btnCancel.Location.X, Next * 35+5);
+            btnSave.Location = new Point(btnSave.Location.X, row * 35+5);
+            btnCancel.Location = new Point(btnCancel.Location.X, row * 35+5);
 
-            this.Height = Next * 35 + 70;
+            this.Height = row * 35 + 70;
         }
 
         private void btnSave_Click(object sender, EventArgs e)
@@ -178,7 +178,7 @@ namespace MetaLanguage
             Close();
         }
 
-        public List<MetaLanguage.Attribute> Attributes
+        public List<Attribute> Attributes
         {
             get { return _Attributes; }
         }

@@ -42,11 +42,11 @@ namespace MetaLanguage
 
             // The relation form picks the value among the target entity's attributes, the entity
             // form takes it as text.
-            bool relation = _TargetAttributes != null;
-            cbValue.Visible = relation;
-            tbValue.Visible = !relation;
-            lValueHint.Visible = !relation;
-            if (relation)
+            bool forRelation = _TargetAttributes != null;
+            cbValue.Visible = forRelation;
+            tbValue.Visible = !forRelation;
+            lValueHint.Visible = !forRelation;
+            if (forRelation)
                 lValue.Text = "Атрибут сущности-приемника*";
 
             cbSign.SelectedIndex = 0;

@@ -959,7 +959,7 @@ namespace MetaLanguage
 
                     object value = "";
                     
-                    AttributeType at;
+                    AttributeType type;
 
                     for (int i = 0; _Entity == null && i < lvAttributes.Items.Count; i++ )
                     {
@@ -971,28 +971,28 @@ namespace MetaLanguage
                         switch (lvAttributes.Items[i].SubItems[1].Text.Trim())
                         {
                             case "Целый":
-                                at = MetaLanguage.AttributeType.integer;
+                                type = MetaLanguage.AttributeType.integer;
                                 if (tValue != "")
                                     value = Convert.ToInt32(tValue);
                                 break;
                             case "Логический":
-                                at = MetaLanguage.AttributeType.logic;
+                                type = MetaLanguage.AttributeType.logic;
                                 if (tValue != "")
                                     value = Convert.ToBoolean(tValue);
                                 break;
                             case "Вещественный":
-                                at = MetaLanguage.AttributeType.real;
+                                type = MetaLanguage.AttributeType.real;
                                 if (tValue != "")
                                     value = Convert.ToDouble(tValue);
                                 break;
                             case "Строковый":
-                                at = MetaLanguage.AttributeType.str;
+                                type = MetaLanguage.AttributeType.str;
                                 value = tValue;
                                 break;
                             // A type text that none of the cases match falls back to a string
                             // attribute with an empty value.
                             default:
-                                at = MetaLanguage.AttributeType.str;
+                                type = MetaLanguage.AttributeType.str;
                                 value = "";
                                 break;
                         }
@@ -1000,12 +1000,12 @@ namespace MetaLanguage
                         // stripping a trailing '*'. This only works because '*' is the one suffix
                         // added when rows are filled. An empty item text would make the index -1
                         // and throw.
-                        bool m = lvAttributes.Items[i].SubItems[0].Text[lvAttributes.Items[i].Text.Length - 1] == '*';
+                        bool mandatory = lvAttributes.Items[i].SubItems[0].Text[lvAttributes.Items[i].Text.Length - 1] == '*';
                         // The name is taken from the row text after dropping the '*' marker. This
                         // lets rows added or renamed in this dialog be rebuilt without looking up
                         // the old Attribute objects.
-                        string tt = m ? lvAttributes.Items[i].Text.Remove(lvAttributes.Items[i].Text.Length - 1) : lvAttributes.Items[i].Text;
-                        _EntityAttributes.Add(new Attribute(tt, at, m, value,
+                        string name = mandatory ? lvAttributes.Items[i].Text.Remove(lvAttributes.Items[i].Text.Length - 1) : lvAttributes.Items[i].Text;
+                        _EntityAttributes.Add(new Attribute(name, type, mandatory, value,
                                 lvAttributes.Items[i].SubItems[3].Text.Trim()));
                     }
                     // A new entity's constraints were made on the attribute objects just replaced,
@@ -1649,9 +1649,8 @@ namespace MetaLanguage
                 // edits, the row is shown. When there is no prototype, the attribute is
                 // inheritable and the form was opened for a new entity, _Entity is null, so the
                 // _Entity.Parent access is reached and throws.
-                if (((_PrototypeEntity == null && attr.Inheritable) &&
-                    (!(_PrototypeEntity == null && attr.Inheritable) || (_Entity.Parent != null) && 
-                    (_Entity.Parent == null || _Entity.Parent.GetAttribute(attr.Name) != null))) == false)
+                if (!(_PrototypeEntity == null && attr.Inheritable &&
+                    _Entity.Parent != null && _Entity.Parent.GetAttribute(attr.Name) != null))
                 {
                     ListViewItem item = attr.Mandatory ? lvAttributes.Items.Add(attr.Name + "*") : lvAttributes.Items.Add(attr.Name);
 
@@ -1686,8 +1685,7 @@ namespace MetaLanguage
                 // Constraint rows are hidden only for entity types, meaning no prototype, whose
                 // constraint is marked inheritable. When a prototype exists, every constraint in
                 // the list is shown.
-                if (((_PrototypeEntity == null) && 
-                    ((_PrototypeEntity != null) || cons.Inheritable)) == false)
+                if (!(_PrototypeEntity == null && cons.Inheritable))
                 {
                     ListViewItem item = lvConstraints.Items.Add(cons.Attribute.Name);
                     item.SubItems.Add(cons.Sign);
@@ -1734,7 +1732,7 @@ namespace MetaLanguage
             return null;
         }
 
-        private int GetPicterIndex(string Name)
+        private int GetPicterIndex(string pName)
         {
             foreach (Object obj in lbPicterList.Items)
             {
@@ -1742,7 +1740,7 @@ namespace MetaLanguage
                 // Shape names are compared without case and without surrounding spaces. -1 is
                 // returned when no match is found, and assigning -1 to SelectedIndex clears the
                 // selection.
-                if (dNode.Name.ToUpper().Trim() == Name.ToUpper().Trim())
+                if (dNode.Name.ToUpper().Trim() == pName.ToUpper().Trim())
                     return lbPicterList.Items.IndexOf(obj);
             }
 
@@ -1812,9 +1810,9 @@ namespace MetaLanguage
 
             // The node sits at 1,1 with size 24. The 26×26 source rectangle starting at 1,1 crops
             // the rendered image around it, and it is then scaled into a 24×24 target.
-            ShapeNode b = SmallDiagram.Factory.CreateShapeNode(1, 1, 24, 24);
+            ShapeNode node = SmallDiagram.Factory.CreateShapeNode(1, 1, 24, 24);
             DrawNode dNode = lbPicterList.Items[e.Index] as DrawNode;
-            b.Shape = dNode.Template;
+            node.Shape = dNode.Template;
 
             Image img = SmallDiagram.CreateImage();
 

@@ -854,13 +854,13 @@ namespace MetaLanguage
                     // A trailing '*' on the name column marks a mandatory attribute and is not
                     // part of the name. For example "Count*" gives name "Count" with Mandatory
                     // true.
-                    bool mandan = (lvAttributes.Items[i].SubItems[0].Text[lvAttributes.Items[i].Text.Length - 1] == '*') ? true : false;
-                    string name = (mandan == true) ? lvAttributes.Items[i].Text.Remove(lvAttributes.Items[i].Text.Length - 1) : lvAttributes.Items[i].Text;
+                    bool mandatory = lvAttributes.Items[i].SubItems[0].Text[lvAttributes.Items[i].Text.Length - 1] == '*';
+                    string name = mandatory ? lvAttributes.Items[i].Text.Remove(lvAttributes.Items[i].Text.Length - 1) : lvAttributes.Items[i].Text;
 
                     _RelationAttributes.Add(new Attribute(
                        name,
                         type, 
-                        mandan,
+                        mandatory,
                         defval,
                         lvAttributes.Items[i].SubItems[3].Text.Trim()
                         ));
@@ -893,8 +893,8 @@ namespace MetaLanguage
                 {
                     // Same '*' suffix rule as in prototype mode; the stripped name is used to look
                     // up the attribute.
-                    bool mandan = (lvAttributes.Items[i].SubItems[0].Text[lvAttributes.Items[i].Text.Length - 1] == '*') ? true : false;
-                    string name = (mandan == true) ? lvAttributes.Items[i].Text.Remove(lvAttributes.Items[i].Text.Length - 1) : lvAttributes.Items[i].Text;
+                    bool mandatory = lvAttributes.Items[i].SubItems[0].Text[lvAttributes.Items[i].Text.Length - 1] == '*';
+                    string name = mandatory ? lvAttributes.Items[i].Text.Remove(lvAttributes.Items[i].Text.Length - 1) : lvAttributes.Items[i].Text;
 
                     // The lookup ignores case and surrounding spaces.
                     Attribute attrib = GetAttribute(name);
@@ -1152,14 +1152,14 @@ namespace MetaLanguage
         /// <summary>
         /// Находит слева подходящий  индекс пиктограммы для отношения
         /// </summary>
-        private int GetPicterIndex(string Name)
+        private int GetPicterIndex(string pName)
         {
             foreach (object o in lbPicterList.Items)
             {
                 DrawConnector dc = o as DrawConnector;
                 // Matching ignores case and surrounding spaces. For example " arrow" matches
                 // "Arrow".
-                if (dc.Name.ToUpper().Trim() == Name.ToUpper().Trim())
+                if (dc.Name.ToUpper().Trim() == pName.ToUpper().Trim())
                 {
                     /// Нашли
                     return lbPicterList.Items.IndexOf(o);
@@ -1245,10 +1245,10 @@ namespace MetaLanguage
             dlink.HeadShape = dc.Head;
 
             System.Drawing.Bitmap bmp = SmallDiagram.CreateImage();
-            System.Drawing.Rectangle rcSource = new System.Drawing.Rectangle(e.Bounds.Left + 3, e.Bounds.Top + 4, 24, 24);
+            System.Drawing.Rectangle destRect = new System.Drawing.Rectangle(e.Bounds.Left + 3, e.Bounds.Top + 4, 24, 24);
             // A 26×26 area starting at (1,1) of the rendered image is scaled into a 24×24 box at
             // (3,4) inside the item.
-            e.Graphics.DrawImage(bmp, rcSource, 1, 1, 26, 26, System.Drawing.GraphicsUnit.Pixel);
+            e.Graphics.DrawImage(bmp, destRect, 1, 1, 26, 26, System.Drawing.GraphicsUnit.Pixel);
 
             bmp.Dispose();
         }
@@ -1399,7 +1399,7 @@ namespace MetaLanguage
                 }
             }
             else
-                System.Windows.Forms.MessageBox.Show("Выберите атрибут для изменения", "Ошибка при изменении атрибута", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("Выберите атрибут для изменения", "Ошибка при изменении атрибута", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
         /// <summary>
         /// Кнопка удаления атрибута
@@ -1422,7 +1422,7 @@ namespace MetaLanguage
                 lvAttributes.Items.Remove(lvAttributes.SelectedItems[0]);
             }
             else
-                System.Windows.Forms.MessageBox.Show("Выберите атрибут для удаления", "Ошибка при удалении атрибута", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("Выберите атрибут для удаления", "Ошибка при удалении атрибута", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>
@@ -1560,7 +1560,7 @@ namespace MetaLanguage
                 }
             }
             else
-                System.Windows.Forms.MessageBox.Show("Выберите ограничение для изменения", "Ошибка при изменении атрибута", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("Выберите ограничение для изменения", "Ошибка при изменении атрибута", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>
@@ -1582,7 +1582,7 @@ namespace MetaLanguage
                 lvConstraints.Items.Remove(lvConstraints.SelectedItems[0]);
             }
             else
-                System.Windows.Forms.MessageBox.Show("Выберите ограничение для удаления", "Ошибка при удалении ограничения", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("Выберите ограничение для удаления", "Ошибка при удалении ограничения", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
         #endregion
     }
