@@ -38,7 +38,7 @@ namespace MetaLanguage
 		private static List<DrawNode> _EntityPicterElements = null;
 		private static List<DrawConnector> _RelationPicterElements = null;
 
-		private List<System.Drawing.Image> _Images = new List<Image>();
+		private List<Image> _Images = new List<Image>();
 
 		/// <summary>
 		/// Builds the canvas from the model: one shape node per entity, then one link per relation,
@@ -914,7 +914,7 @@ namespace MetaLanguage
 		/// Finds a link by its text with the same case- and space-insensitive rule, or returns
 		/// null.
 		/// </summary>
-		private DiagramLink GetRelation(string LinkName)
+		private DiagramLink GetLink(string LinkName)
 		{
 			foreach (DiagramLink item in Diagram.Links)
 			{
@@ -961,7 +961,7 @@ namespace MetaLanguage
 
 			if (e.MouseButton != MouseButtons.Right)
 				return;
-			System.Drawing.Point MousePos = DiagramView.DocToClient(e.MousePosition);
+			Point MousePos = DiagramView.DocToClient(e.MousePosition);
 			ContextMenu.Show(DiagramView, MousePos);
 		}
 
@@ -971,7 +971,7 @@ namespace MetaLanguage
 		private void Diagram_LinkClicked(object sender, MindFusion.Diagramming.LinkEventArgs e)
 		{
 			
-			MindFusion.Diagramming.DiagramLink link = e.Link;
+			DiagramLink link = e.Link;
 
 			if (link != null)
 			{
@@ -983,7 +983,7 @@ namespace MetaLanguage
 
 			if (e.MouseButton != MouseButtons.Right)
 				return;
-			System.Drawing.Point MousePos = DiagramView.DocToClient(e.MousePosition);
+			Point MousePos = DiagramView.DocToClient(e.MousePosition);
 			ContextMenu.Show(DiagramView, MousePos);
 		}
 
@@ -1003,7 +1003,7 @@ namespace MetaLanguage
 			System.Drawing.SolidBrush highlightBrush = new System.Drawing.SolidBrush(Color.LightYellow);
 			// GenericDefault is a shared StringFormat instance, so this LineAlignment change also
 			// affects other code that uses GenericDefault.
-			StringFormat sf = System.Drawing.StringFormat.GenericDefault;
+			StringFormat sf = StringFormat.GenericDefault;
 			sf.LineAlignment = StringAlignment.Center;
 
 			if ((e.State & DrawItemState.Selected) > 0)
@@ -1076,7 +1076,7 @@ namespace MetaLanguage
 					node.TextFormat.LineAlignment = StringAlignment.Center;
 			}
 
-			System.Drawing.Bitmap bitmap = SmallDiagram.CreateImage();
+			Bitmap bitmap = SmallDiagram.CreateImage();
 			// The picture is loaded for this one draw, so it is released, with its file, here.
 			if (node.Image != null)
 				node.Image.Dispose();
@@ -1108,7 +1108,7 @@ namespace MetaLanguage
 			DrawConnector dlink = lbRelation.Items[e.Index] as DrawConnector;
 			link.HeadShape = dlink.Head;
 
-			System.Drawing.Bitmap bitmap = SmallDiagram.CreateImage();
+			Bitmap bitmap = SmallDiagram.CreateImage();
 			Rectangle destRect = new Rectangle(e.Bounds.Left + 3, e.Bounds.Top + 4, 24, 24);
 			e.Graphics.DrawImage(bitmap, destRect, 1, 1, 26, 26, GraphicsUnit.Pixel);
 			bitmap.Dispose();
@@ -1160,7 +1160,7 @@ namespace MetaLanguage
 					// Screen coordinates of the drop are turned into client pixels and then into
 					// diagram units.
 					Point m = DiagramView.PointToClient(new Point(e.X, e.Y));
-					PointF p = DiagramView.ClientToDoc(new Point(m.X, m.Y));
+					PointF p = DiagramView.ClientToDoc(m);
 					
 					// The anchor marks are restyled on the pattern held by the palette item, so
 					// the change carries over to later drops of the same shape.
@@ -1170,7 +1170,7 @@ namespace MetaLanguage
 						anchorPoint.MarkStyle = _anchorStyle;
 						anchorPoint.Color = _anchorColor;
 					}
-					node = Diagram.Factory.CreateShapeNode(p, new System.Drawing.SizeF(20,20));
+					node = Diagram.Factory.CreateShapeNode(p, new SizeF(20,20));
 					node.Shape = draggedPicter.Template;
 					node.AnchorPattern = anchors;
 					node.HandlesStyle = HandlesStyle.InvisibleMove;
@@ -1213,12 +1213,11 @@ namespace MetaLanguage
 				else
 				{
 					frmCreateEntity FrmCEnt = new frmCreateEntity(_CurrentModel, _CurrentModel.MetaModel.GetEntity(draggedPicter.Text), draggedPicter.Name);
-					DrawNode parentShape = draggedPicter;
 					// The metamodel entity limits how many instances may exist. -1 means no limit.
 					// For example, with a limit of 3 and 3 instances already present, the drop is
 					// refused.
-					if ((_CurrentModel.MetaModel.GetEntity(parentShape.Text).InstancesCount == -1) ||
-						(_CurrentModel.MetaModel.GetEntity(parentShape.Text).InstancesCount > _CurrentModel.GetEntityCountFromPrototype(_CurrentModel.MetaModel.GetEntity(parentShape.Text))))
+					if ((_CurrentModel.MetaModel.GetEntity(draggedPicter.Text).InstancesCount == -1) ||
+						(_CurrentModel.MetaModel.GetEntity(draggedPicter.Text).InstancesCount > _CurrentModel.GetEntityCountFromPrototype(_CurrentModel.MetaModel.GetEntity(draggedPicter.Text))))
 					{
 						if (FrmCEnt.ShowDialog() == DialogResult.OK)
 						{
@@ -1514,7 +1513,7 @@ namespace MetaLanguage
 		{
 			if (e.MouseButton != MouseButtons.Left)
 				return;
-			MindFusion.Diagramming.DiagramLink link = e.Link;
+			DiagramLink link = e.Link;
 
 			if (link != null)
 			{
@@ -1590,15 +1589,15 @@ namespace MetaLanguage
 		/// </summary>
 		private void tsbCheckConstraints_Click(object sender, EventArgs e)
 		{
-			List<string> lst = _CurrentModel.CheckConstraints();
-			List<string> onlyItems = new List<string>();
+			List<string> errors = _CurrentModel.CheckConstraints();
+			List<string> shownErrors = new List<string>();
 			lvErrors.Items.Clear();
-			foreach (string s in lst)
+			foreach (string s in errors)
 			{
-				if (!onlyItems.Contains(s))
+				if (!shownErrors.Contains(s))
 				{
 					lvErrors.Items.Add(s);
-					onlyItems.Add(s);
+					shownErrors.Add(s);
 				}
 			}
 			
