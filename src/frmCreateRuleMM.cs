@@ -29,7 +29,7 @@ namespace MetaLanguage
         /// </summary>
         private static List<DrawNode> _EntityPicterElements = null;
         private static List<DrawConnector> _RelationPicterElements = null;
-        private bool flag = false;
+        private bool _RestoringSelection = false;
 
 
         #endregion
@@ -67,11 +67,11 @@ namespace MetaLanguage
 
             this.Text = "Изменение правила трансформации";
             btnCreate.Text = "Изменить";
-            // flag suppresses Diagram_SelectionChanged while the stored rule's elements are
-            // reselected; without it each Selected = true would clear and refill
+            // _RestoringSelection suppresses Diagram_SelectionChanged while the stored rule's elements
+            // are reselected; without it each Selected = true would clear and refill
             // _RightsideEntities, which is the same list as pRightsideEntities being iterated
             // here.
-            flag = true;
+            _RestoringSelection = true;
 
             // GetNode returns null when no diagram node carries that name, so a right-side entity
             // missing from the target model throws here.
@@ -80,7 +80,7 @@ namespace MetaLanguage
 
             for (int i = 0; i < pRightsideRelations.Count; i++)
                 GetRelation(pRightsideRelations[i].Name).Selected = true;
-            flag = false;
+            _RestoringSelection = false;
         }
 
         private void InitDrawComponents()
@@ -209,7 +209,7 @@ namespace MetaLanguage
             }
         }
 
-        private void frmCreateRuleMM_Load(object sender, System.EventArgs e)
+        private void frmCreateRuleMM_Load(object sender, EventArgs e)
         {
             tbName.Text = _Name;
 
@@ -251,17 +251,17 @@ namespace MetaLanguage
         /// </summary>
         private DrawNode GetEntityShape(string pShapeName)
         {
-            foreach (DrawNode tmp in _EntityPicterElements)
-                if (tmp.Name.ToUpper().Trim() == pShapeName.ToUpper().Trim())
-                    return tmp;
+            foreach (DrawNode shape in _EntityPicterElements)
+                if (shape.Name.ToUpper().Trim() == pShapeName.ToUpper().Trim())
+                    return shape;
             return null;
         }
 
         private DrawConnector GetRelationShape(string pShapeName)
         {
-            foreach (DrawConnector tmp in _RelationPicterElements)
-                if (tmp.Name.ToUpper().Trim() == pShapeName.ToUpper().Trim())
-                    return tmp;
+            foreach (DrawConnector connector in _RelationPicterElements)
+                if (connector.Name.ToUpper().Trim() == pShapeName.ToUpper().Trim())
+                    return connector;
             return null;
         }
 
@@ -463,20 +463,20 @@ namespace MetaLanguage
                 return;
             cbRightAttribute.Items.Clear();
 
-            string[] subItem = cbLeftAttribute.Text.Trim().Split('.');
-            Attribute LA = null;
-            if (subItem[0] == "E")
-                LA = _TargetModel.GetEntity(subItem[1]).GetAttribute(subItem[2]);
+            string[] parts = cbLeftAttribute.Text.Trim().Split('.');
+            Attribute leftAttribute = null;
+            if (parts[0] == "E")
+                leftAttribute = _TargetModel.GetEntity(parts[1]).GetAttribute(parts[2]);
             else
-                LA = _TargetModel.GetRelation(subItem[1]).GetAttribute(subItem[2]);
+                leftAttribute = _TargetModel.GetRelation(parts[1]).GetAttribute(parts[2]);
 
             foreach (Entity ent in _LeftsideEntities)
                 foreach (Attribute att in ent.Attributes)
-                    if (LA.Type == att.Type)
+                    if (leftAttribute.Type == att.Type)
                         cbRightAttribute.Items.Add("E." + ent.Name + "." + att.Name);
             foreach (Relation rel in _LeftsideRelations)
                 foreach (Attribute att in rel.Attributes)
-                    if (LA.Type == att.Type)
+                    if (leftAttribute.Type == att.Type)
                         cbRightAttribute.Items.Add("R." + rel.Name + "." + att.Name);
         }
 
@@ -509,9 +509,9 @@ namespace MetaLanguage
 
         private RuleMM GetRuleMM(string pName)
         {
-            foreach (RuleMM tmp in _SourceModel.RulesMM)
-                if (tmp.Name.Trim().ToUpper() == pName.Trim().ToUpper())
-                    return tmp;
+            foreach (RuleMM rule in _SourceModel.RulesMM)
+                if (rule.Name.Trim().ToUpper() == pName.Trim().ToUpper())
+                    return rule;
             return null;
         }
 
@@ -519,8 +519,8 @@ namespace MetaLanguage
         {
             // Selecting nodes from the editing constructor would otherwise rebuild the right-side
             // lists and combo while the preloaded lists are still being marked, so this handler
-            // only acts when flag is false.
-            if (!flag)
+            // only acts when _RestoringSelection is false.
+            if (!_RestoringSelection)
             {
                 // The right side always mirrors the current diagram selection; nodes and links are
                 // matched back to model elements by their displayed text.

@@ -788,16 +788,15 @@ namespace MetaLanguage
             lvEntities.Items.Clear();
             if (lvMetaModels.SelectedItems.Count > 0)
             {
-                Model M = GetModel(lvMetaModels.SelectedItems[0].Text.Trim());
-                if (M != null)
+                Model metaModel = GetModel(lvMetaModels.SelectedItems[0].Text.Trim());
+                if (metaModel != null)
                 {
-                    if (M.InstanceModels != null)
+                    if (metaModel.InstanceModels != null)
                     {
-                        foreach (Model Mm in M.InstanceModels)
-                            lvModels.Items.Add(Mm.Name, 2);
-                        Model Mod = GetModel(lvMetaModels.SelectedItems[0].Text);
-                        foreach (Entity C in Mod.Entities)
-                            lvEntities.Items.Add(C.Name, 0);
+                        foreach (Model instanceModel in metaModel.InstanceModels)
+                            lvModels.Items.Add(instanceModel.Name, 2);
+                        foreach (Entity entity in metaModel.Entities)
+                            lvEntities.Items.Add(entity.Name, 0);
                     }
                 }
             }
@@ -811,11 +810,11 @@ namespace MetaLanguage
             lvEntities.Items.Clear();
             if (lvModels.SelectedItems.Count > 0)
             {
-                Model M = GetModel(lvModels.SelectedItems[0].Text);
-                if (M != null)
+                Model model = GetModel(lvModels.SelectedItems[0].Text);
+                if (model != null)
                 {
-                    foreach (Entity C in M.Entities)
-                        lvEntities.Items.Add(C.Name, 0);
+                    foreach (Entity entity in model.Entities)
+                        lvEntities.Items.Add(entity.Name, 0);
                 }
             }
         }
@@ -826,9 +825,9 @@ namespace MetaLanguage
 
         private Model GetModel(string ModelName)
         {
-            foreach (Model M in Models)
-                if (M.Name.ToUpper().Trim() == ModelName.ToUpper().Trim())
-                    return M;
+            foreach (Model model in Models)
+                if (model.Name.ToUpper().Trim() == ModelName.ToUpper().Trim())
+                    return model;
             return null;
         }
         private void cmMetaModelCreateMetaModel_Click(object sender, EventArgs e)
@@ -845,10 +844,10 @@ namespace MetaLanguage
         {
             if (lvMetaModels.SelectedItems.Count > 0)
             {
-                Model Mod = GetModel(lvMetaModels.SelectedItems[0].Text.Trim());
-                frmEditor frmedit = new frmEditor(Mod);
+                Model metaModel = GetModel(lvMetaModels.SelectedItems[0].Text.Trim());
+                frmEditor frmedit = new frmEditor(metaModel);
                 frmedit.ShowDialog();
-                Mod.Modified = Mod.Modified || frmedit.Modified;
+                metaModel.Modified = metaModel.Modified || frmedit.Modified;
             }
             else
                 MessageBox.Show("Выберите метамодель для изменения",
@@ -859,11 +858,11 @@ namespace MetaLanguage
         {
             if (lvMetaModels.SelectedItems.Count > 0)
             {
-                Model Mod=GetModel(lvMetaModels.SelectedItems[0].Text.Trim());
-                foreach(Model M in Mod.InstanceModels)
-                    Models.Remove(M);
-                Mod.DeleteModel();
-                Models.Remove(Mod);
+                Model metaModel=GetModel(lvMetaModels.SelectedItems[0].Text.Trim());
+                foreach(Model instanceModel in metaModel.InstanceModels)
+                    Models.Remove(instanceModel);
+                metaModel.DeleteModel();
+                Models.Remove(metaModel);
                 lvMetaModels.Items.Remove(lvMetaModels.SelectedItems[0]);
                 lvModels.Items.Clear();
                 lvEntities.Items.Clear();
@@ -896,10 +895,10 @@ namespace MetaLanguage
         {
             if (lvModels.SelectedItems.Count > 0)
             {
-                Model Model = GetModel(lvModels.SelectedItems[0].Text.Trim());
-                frmEditor frmedit = new frmEditor(Model);
+                Model model = GetModel(lvModels.SelectedItems[0].Text.Trim());
+                frmEditor frmedit = new frmEditor(model);
                 frmedit.ShowDialog();
-                Model.Modified = frmedit.Modified;
+                model.Modified = frmedit.Modified;
                 lvModels_SelectedIndexChanged(null,null);
             }
             else
@@ -907,7 +906,7 @@ namespace MetaLanguage
                     "Ошибка при изменении модели", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
-        private void cmModelDelete_Click(object sender, System.EventArgs e)
+        private void cmModelDelete_Click(object sender, EventArgs e)
         {
             if (lvModels.SelectedItems.Count > 0)
             {
@@ -945,8 +944,8 @@ namespace MetaLanguage
                 else
                     if (lvMetaModels.SelectedItems.Count > 0)
                     {
-                        Model Mod = GetModel(lvMetaModels.SelectedItems[0].Text.Trim());
-                        Mod.DeleteEntity(lvEntities.SelectedItems[0].Text);
+                        Model metaModel = GetModel(lvMetaModels.SelectedItems[0].Text.Trim());
+                        metaModel.DeleteEntity(lvEntities.SelectedItems[0].Text);
                     }
                 lvEntities.Items.Remove(lvEntities.SelectedItems[0]);
             }
@@ -967,9 +966,9 @@ namespace MetaLanguage
                     {
                         model = GetModel(lvMetaModels.SelectedItems[0].Text.Trim());
                     }
-                Entity Entity = model.GetEntity(lvEntities.SelectedItems[0].Text);
-                Entity.Modify();
-                lvEntities.SelectedItems[0].Text = Entity.Name;
+                Entity entity = model.GetEntity(lvEntities.SelectedItems[0].Text);
+                entity.Modify();
+                lvEntities.SelectedItems[0].Text = entity.Name;
             }
             else
                 MessageBox.Show("Сущность не выбрана. Выберите сущность",
@@ -978,10 +977,10 @@ namespace MetaLanguage
         
         
         #region Методы класса
-        private void CreateModel(bool MetaModel)
+        private void CreateModel(bool isMetaModel)
         {
             Model model = null;
-            if (MetaModel)
+            if (isMetaModel)
             {
                 model = new Model(null);
                 if (model.Name != "")
@@ -1007,17 +1006,17 @@ namespace MetaLanguage
         {
             OpenFileDialog open_dialog = new OpenFileDialog();
             open_dialog.Filter = "Файлы моделей (*.mlg)|*.mlg";
-            open_dialog.InitialDirectory = System.Environment.CurrentDirectory;
+            open_dialog.InitialDirectory = Environment.CurrentDirectory;
             if (open_dialog.ShowDialog() == DialogResult.OK)
             {
-                System.Runtime.Serialization.IFormatter BF =
+                System.Runtime.Serialization.IFormatter formatter =
                     new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                BF.Binder = new ModelFileBinder();
-                Model Mod;
+                formatter.Binder = new ModelFileBinder();
+                Model model;
                 try
                 {
-                    using (Stream SF = new FileStream(open_dialog.FileName, FileMode.Open, FileAccess.Read, FileShare.Read))
-                        Mod = (Model)BF.Deserialize(SF);
+                    using (Stream stream = new FileStream(open_dialog.FileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+                        model = (Model)formatter.Deserialize(stream);
                 }
                 catch (System.Runtime.Serialization.SerializationException)
                 {
@@ -1025,13 +1024,13 @@ namespace MetaLanguage
                         "Ошибка при открытии модели", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                Mod.Modified = false;
-                if (GetModel(Mod.Name)==null)
+                model.Modified = false;
+                if (GetModel(model.Name)==null)
                 {
-                    Models.Add(Mod);
-                    foreach (Model m in Mod.InstanceModels)
-                        Models.Add(m);
-                    lvMetaModels.Items.Add(Mod.Name, 1);
+                    Models.Add(model);
+                    foreach (Model instanceModel in model.InstanceModels)
+                        Models.Add(instanceModel);
+                    lvMetaModels.Items.Add(model.Name, 1);
                 }
                 else
                     MessageBox.Show("Данная модель уже открыта", 
@@ -1047,18 +1046,18 @@ namespace MetaLanguage
         {
             public override Type BindToType(string assemblyName, string typeName)
             {
-                Type T = Type.GetType(typeName + ", " + assemblyName);
-                if (T == null || !Allowed(T))
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !Allowed(type))
                     throw new System.Runtime.Serialization.SerializationException("Недопустимый тип в файле модели: " + typeName);
-                return T;
+                return type;
             }
 
-            private static bool Allowed(Type T)
+            private static bool Allowed(Type type)
             {
-                if (T.IsGenericType)
-                    return T.GetGenericTypeDefinition() == typeof(List<>) && Allowed(T.GetGenericArguments()[0]);
-                return T.Assembly == typeof(Model).Assembly || T == typeof(System.Drawing.Font) || T == typeof(System.Drawing.FontStyle) ||
-                    T == typeof(System.Drawing.GraphicsUnit) || T == typeof(System.Drawing.Color) || T == typeof(System.Drawing.RectangleF);
+                if (type.IsGenericType)
+                    return type.GetGenericTypeDefinition() == typeof(List<>) && Allowed(type.GetGenericArguments()[0]);
+                return type.Assembly == typeof(Model).Assembly || type == typeof(System.Drawing.Font) || type == typeof(System.Drawing.FontStyle) ||
+                    type == typeof(System.Drawing.GraphicsUnit) || type == typeof(System.Drawing.Color) || type == typeof(System.Drawing.RectangleF);
             }
         }
 
@@ -1076,8 +1075,8 @@ namespace MetaLanguage
         {
             if (lvMetaModels.SelectedItems.Count > 0)
             {
-                Model Mod = GetModel(lvMetaModels.SelectedItems[0].Text);
-                if (Mod != null) Mod.SaveModel();
+                Model metaModel = GetModel(lvMetaModels.SelectedItems[0].Text);
+                if (metaModel != null) metaModel.SaveModel();
             }
 
         }
@@ -1086,8 +1085,8 @@ namespace MetaLanguage
         {
             if (lvMetaModels.SelectedItems.Count > 0)
             {
-                Model Mod = GetModel(lvMetaModels.SelectedItems[0].Text);
-                if (Mod != null) Mod.SaveAsModel();
+                Model metaModel = GetModel(lvMetaModels.SelectedItems[0].Text);
+                if (metaModel != null) metaModel.SaveAsModel();
             }
         }
 
@@ -1110,12 +1109,12 @@ namespace MetaLanguage
         {
             if (lvMetaModels.SelectedItems.Count > 0)
             {
-                Model Mod = GetModel(lvMetaModels.SelectedItems[0].Text.Trim());
-                if (Mod.Modified)
+                Model metaModel = GetModel(lvMetaModels.SelectedItems[0].Text.Trim());
+                if (metaModel.Modified)
                     if (MessageBox.Show(
                         "Метамодель была изменена. Сохранить изменения?",
                         "Сохранение изменений в метамодели", MessageBoxButtons.YesNo, MessageBoxIcon.Question) ==
-                        DialogResult.Yes) Mod.SaveModel();
+                        DialogResult.Yes) metaModel.SaveModel();
                 cmMetaModelDelete_Click(sender, e);
             }
             else
@@ -1125,14 +1124,14 @@ namespace MetaLanguage
 
         void frmMain_FormClosing(object sender, FormClosingEventArgs e)
         {
-                foreach (Model M in Models)
-                    if ((M.MetaModel == null) && (M.Modified))
+                foreach (Model model in Models)
+                    if ((model.MetaModel == null) && (model.Modified))
                         if (MessageBox.Show(
-                            "Метамодель " + M.Name +
+                            "Метамодель " + model.Name +
                             " была изменена. Сохранить изменения?",
                             "Сохранение изменений в метамодели", MessageBoxButtons.YesNo,
                             MessageBoxIcon.Question) == DialogResult.Yes)
-                            M.SaveModel();
+                            model.SaveModel();
         }
         #endregion
 
@@ -1149,31 +1148,31 @@ namespace MetaLanguage
         {
             if (lvMetaModels.SelectedItems.Count == 0)
                 return;
-            Model MM = GetModel(lvMetaModels.SelectedItems[0].Text);
-            if (MM.RulesMM.Count>0)
+            Model metaModel = GetModel(lvMetaModels.SelectedItems[0].Text);
+            if (metaModel.RulesMM.Count>0)
             {
-                Model TargetM = GetModel(MM.RulesMM[0].TargetMetaModel.Name);
-                if (TargetM == null)
+                Model targetMetaModel = GetModel(metaModel.RulesMM[0].TargetMetaModel.Name);
+                if (targetMetaModel == null)
                 {
-                    MessageBox.Show( "Не открыта целевая метамодель. Откройте метамодель " + MM.RulesMM[0].TargetMetaModel.Name,
+                    MessageBox.Show( "Не открыта целевая метамодель. Откройте метамодель " + metaModel.RulesMM[0].TargetMetaModel.Name,
                         "Ошибка при определении трансформации", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 else
                 {
-                    frmTransformationMM frmMM = new frmTransformationMM(MM,TargetM);
+                    frmTransformationMM frmMM = new frmTransformationMM(metaModel,targetMetaModel);
                     frmMM.ShowDialog();
                 }
             }
             else
             {
-                List<string> MetaModels = new List<string>();
-                foreach (ListViewItem i in lvMetaModels.Items)
-                    MetaModels.Add(i.Text);
-                MetaModels.Remove(lvMetaModels.SelectedItems[0].Text);
-                frmModels frmMod = new frmModels(MetaModels);
+                List<string> metaModelNames = new List<string>();
+                foreach (ListViewItem item in lvMetaModels.Items)
+                    metaModelNames.Add(item.Text);
+                metaModelNames.Remove(lvMetaModels.SelectedItems[0].Text);
+                frmModels frmMod = new frmModels(metaModelNames);
                 if (frmMod.ShowDialog() == DialogResult.OK)
                 {
-                    frmTransformationMM frmMM = new frmTransformationMM(MM, GetModel(frmMod.MetaModelName));
+                    frmTransformationMM frmMM = new frmTransformationMM(metaModel, GetModel(frmMod.MetaModelName));
                     frmMM.ShowDialog();
                 }
             }
@@ -1191,8 +1190,8 @@ namespace MetaLanguage
         {
             if (lvModels.SelectedItems.Count > 0)
             {
-                frmText F = new frmText( GetModel(lvModels.SelectedItems[0].Text.Trim()).TransformationMT());
-                F.ShowDialog();
+                frmText textForm = new frmText( GetModel(lvModels.SelectedItems[0].Text.Trim()).TransformationMT());
+                textForm.ShowDialog();
             }
         }
 
@@ -1200,22 +1199,22 @@ namespace MetaLanguage
         {
             if (lvModels.SelectedItems.Count > 0)
             {
-                Model M = GetModel(lvModels.SelectedItems[0].Text.Trim());
-                if (M.MetaModel.RulesMM.Count == 0)
+                Model model = GetModel(lvModels.SelectedItems[0].Text.Trim());
+                if (model.MetaModel.RulesMM.Count == 0)
                     return;
-                Model TargetM = GetModel(M.MetaModel.RulesMM[0].TargetMetaModel.Name);
-                if (TargetM == null)
+                Model targetMetaModel = GetModel(model.MetaModel.RulesMM[0].TargetMetaModel.Name);
+                if (targetMetaModel == null)
                 {
-                    MessageBox.Show("Не открыта целевая метамодель. Откройте метамодель " + M.MetaModel.RulesMM[0].TargetMetaModel.Name,
+                    MessageBox.Show("Не открыта целевая метамодель. Откройте метамодель " + model.MetaModel.RulesMM[0].TargetMetaModel.Name,
                         "Ошибка при определении трансформации", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 else
                 {
-                    Model m = M.TransformationMM(TargetM);
-                    if (m != null)
+                    Model newModel = model.TransformationMM(targetMetaModel);
+                    if (newModel != null)
                     {
-                        Models.Add(m);
-                        MessageBox.Show( "Трансформация выполнена. Создана модель " + m.Name,
+                        Models.Add(newModel);
+                        MessageBox.Show( "Трансформация выполнена. Создана модель " + newModel.Name,
                             "Трансформация моделей", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                 }

@@ -53,14 +53,14 @@ namespace MetaLanguage
                 if (vEntity.PictureFileName != "" && File.Exists(vEntity.PictureFileName))
                 {
                     // The picture is read into memory, so the file is not kept locked.
-                    vCurrentNode.Image = System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(vEntity.PictureFileName)));
+                    vCurrentNode.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(vEntity.PictureFileName)));
                     // With a picture, the caption moves to the top of the node. Without one, it
                     // stays vertically centred.
-                    vCurrentNode.TextFormat.LineAlignment = System.Drawing.StringAlignment.Near;
+                    vCurrentNode.TextFormat.LineAlignment = StringAlignment.Near;
                 }
                 else
                 {
-                    vCurrentNode.TextFormat.LineAlignment = System.Drawing.StringAlignment.Center;
+                    vCurrentNode.TextFormat.LineAlignment = StringAlignment.Center;
                 }
                 // This text is also the lookup key for GetNode and for cmCreateRule_Click. Two
                 // entities whose names differ only in case or surrounding spaces resolve to the
@@ -859,17 +859,17 @@ namespace MetaLanguage
                 if (lvRules.SelectedItems.Count > 0)
                 {
                     // The first selected item's text is the key for finding the rule.
-                    RuleMM pRule = GetRuleMM(lvRules.SelectedItems[0].Text);
+                    RuleMM vRule = GetRuleMM(lvRules.SelectedItems[0].Text);
 
-                    if (pRule != null)
+                    if (vRule != null)
                     {
-                        frmCreateRuleMM vfrmCreateRuleMM = new frmCreateRuleMM( pRule.Name,pRule.LeftsideEntities, pRule.LeftsideRelations, pRule.RightsideEntities, pRule.RightsideRelations, pRule.Mappings, _SourceModel, _TargetModel);
+                        frmCreateRuleMM vfrmCreateRuleMM = new frmCreateRuleMM( vRule.Name,vRule.LeftsideEntities, vRule.LeftsideRelations, vRule.RightsideEntities, vRule.RightsideRelations, vRule.Mappings, _SourceModel, _TargetModel);
                         if (vfrmCreateRuleMM.ShowDialog() == DialogResult.OK)
                         {
                             // Only the name is written back by this form. The list item is renamed
                             // too, so that later lookups by its text still find the rule.
-                            pRule.Name = vfrmCreateRuleMM.RuleName;
-                            lvRules.SelectedItems[0].Text = pRule.Name;
+                            vRule.Name = vfrmCreateRuleMM.RuleName;
+                            lvRules.SelectedItems[0].Text = vRule.Name;
                         }
                         vfrmCreateRuleMM.Dispose();
                     }
@@ -895,16 +895,16 @@ namespace MetaLanguage
         {
             if (lvRules.SelectedItems.Count > 0)
             {
-                RuleMM pRule = GetRuleMM(lvRules.SelectedItems[0].Text);
-                if (pRule != null)
+                RuleMM vRule = GetRuleMM(lvRules.SelectedItems[0].Text);
+                if (vRule != null)
                 {
                     // The editor receives the rule's own side lists and mappings, together with
                     // both models.
-                    frmCreateRuleMM vfrmCreateRuleMM = new frmCreateRuleMM(pRule.Name, pRule.LeftsideEntities, pRule.LeftsideRelations, pRule.RightsideEntities, pRule.RightsideRelations, pRule.Mappings, _SourceModel, _TargetModel);
+                    frmCreateRuleMM vfrmCreateRuleMM = new frmCreateRuleMM(vRule.Name, vRule.LeftsideEntities, vRule.LeftsideRelations, vRule.RightsideEntities, vRule.RightsideRelations, vRule.Mappings, _SourceModel, _TargetModel);
                     if (vfrmCreateRuleMM.ShowDialog() == DialogResult.OK)
                     {
-                        pRule.Name = vfrmCreateRuleMM.RuleName;
-                        lvRules.SelectedItems[0].Text = pRule.Name;
+                        vRule.Name = vfrmCreateRuleMM.RuleName;
+                        lvRules.SelectedItems[0].Text = vRule.Name;
                     }
                     vfrmCreateRuleMM.Dispose();
                 }
@@ -965,16 +965,16 @@ namespace MetaLanguage
                 foreach (DiagramNode dn in Diagram.Nodes)
                     dn.Selected = false;
 
-                foreach (DiagramLink dn in Diagram.Links)
-                    dn.Selected = false;
+                foreach (DiagramLink dl in Diagram.Links)
+                    dl.Selected = false;
 
-                RuleMM pRule = GetRuleMM(lvRules.SelectedItems[0].Text);
+                RuleMM vRule = GetRuleMM(lvRules.SelectedItems[0].Text);
                 // Left-side entities and relations are found on the diagram by name, through the
                 // same matching rules as GetNode and GetRelation.
-                foreach (Entity vEntity in pRule.LeftsideEntities)
+                foreach (Entity vEntity in vRule.LeftsideEntities)
                     GetNode(vEntity.Name).Selected = true;
 
-                foreach (Relation vRelation in pRule.LeftsideRelations)
+                foreach (Relation vRelation in vRule.LeftsideRelations)
                     GetRelation(vRelation.Name).Selected = true;
             }
         }

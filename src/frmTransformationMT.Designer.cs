@@ -13,7 +13,7 @@ namespace MetaLanguage {
         /// </summary>
         private void InitDrawComponents() {
             // цвет отметки стыковочной точки
-            System.Drawing.Color lAnchorColor = System.Drawing.Color.Red;
+            Color lAnchorColor = Color.Red;
 
             // все элементы картинки сущности (идентификатор элемента = имя классической
             // фигуры из MindFusion)
@@ -377,10 +377,10 @@ namespace MetaLanguage {
                     lNode = Diagram.Factory.CreateShapeNode(item.Position, GetEntityShape("RoundRect").Template);
                 else lNode = Diagram.Factory.CreateShapeNode(item.Position, (GetEntityShape(item.PictureElementName) ?? GetEntityShape("RoundRect")).Template);
                 if ( item.PictureFileName != "" && System.IO.File.Exists(item.PictureFileName) ) {
-                    lNode.Image = System.Drawing.Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(item.PictureFileName)));
-                    lNode.TextFormat.LineAlignment = System.Drawing.StringAlignment.Near;
+                    lNode.Image = Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(item.PictureFileName)));
+                    lNode.TextFormat.LineAlignment = StringAlignment.Near;
                 } else {
-                    lNode.TextFormat.LineAlignment = System.Drawing.StringAlignment.Center;
+                    lNode.TextFormat.LineAlignment = StringAlignment.Center;
                 }    
                 lNode.Text = item.Name;
                 lNode.Font = item.TextFont;
@@ -503,7 +503,7 @@ namespace MetaLanguage {
                 }
                 lForm.Dispose();
             } else {
-                System.Windows.Forms.MessageBox.Show("Не выбран ни один объект для левой части правила",
+                MessageBox.Show("Не выбран ни один объект для левой части правила",
                                                      "Ошибка при создании правила",
                                                      MessageBoxButtons.OK,
                                                      MessageBoxIcon.Error);
@@ -554,7 +554,7 @@ namespace MetaLanguage {
                     lForm.Dispose();
                 }
             } else {
-                System.Windows.Forms.MessageBox.Show("Выберите правило для изменения",
+                MessageBox.Show("Выберите правило для изменения",
                                                      "Ошибка при изменении правила",
                                                      MessageBoxButtons.OK,
                                                      MessageBoxIcon.Error);
@@ -567,7 +567,7 @@ namespace MetaLanguage {
                 lvRules.Items.Remove(lvRules.SelectedItems[0]);
                 _CurrentModel.Modified = true;
             } else {
-                System.Windows.Forms.MessageBox.Show("Выберите правило для удаления",
+                MessageBox.Show("Выберите правило для удаления",
                                                      "Ошибка при удалении правила",
                                                      MessageBoxButtons.OK,
                                                      MessageBoxIcon.Error);
