@@ -663,7 +663,7 @@ namespace MetaLanguage
                 }
                 else
                 {
-                    MessageBox.Show("Модель с таким именем уже существует. Введите другое имя", "Ошибка при создании модели", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                    MessageBox.Show("Модель с таким именем уже существует. Введите другое имя", "Ошибка при создании модели", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
                 }
             }
@@ -889,7 +889,7 @@ namespace MetaLanguage
                         }
                         catch
                         {
-                            MessageBox.Show("Введно некорректное значение в ограничении", "Ошибка при проверке ограничений", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                            MessageBox.Show("Введно некорректное значение в ограничении", "Ошибка при проверке ограничений", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
                 }
@@ -1069,7 +1069,7 @@ namespace MetaLanguage
                         }
                         catch
                         {
-                            MessageBox.Show("Введно некорректное значение в ограничении", "Ошибка при проверке ограничений", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                            MessageBox.Show("Введно некорректное значение в ограничении", "Ошибка при проверке ограничений", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
 
@@ -1103,7 +1103,7 @@ namespace MetaLanguage
                 }
             }
             else
-                MessageBox.Show("Ограничения могут быть проверены только для модели, но не для метамодели", "Ошибка при проверке ограничений", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                MessageBox.Show("Ограничения могут быть проверены только для модели, но не для метамодели", "Ошибка при проверке ограничений", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
             return errorMessage;
         }
@@ -2094,8 +2094,8 @@ namespace MetaLanguage
                 }
                 Entity source = null;
                 Entity target = null;
-                // This branch runs only when the rule creates no entities. The ends then come from the
-                // source entity's own neighbours.
+                // This branch runs only when the rule creates no entities. The ends then come from
+                // the source entity's own neighbours.
                 if (pRule.RightsideEntities.Count == 0)
                 {
                     if (pEntity.IncomingRelations.Count > 0)
